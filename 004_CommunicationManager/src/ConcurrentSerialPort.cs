@@ -1,0 +1,42 @@
+/*
+ * Pairs a SerialPort with a named semaphore of count one, so that Open and Close bracket exclusive
+ * use of the port.
+ */
+using System;
+using System.IO.Ports;
+using System.Threading;
+
+public class ConcurrentSerialPort : IDisposable
+{
+    public SerialPort SerialPort { get; }
+
+    public ConcurrentSerialPort(string portName, int baudRate, Parity parity, int dataBits, StopBits stopBits)
+    {
+        bool isCreated;
+        // The name is the port name plus a fixed suffix, so every instance for the same port
+        // shares one count, including instances in another process.
+        _sync = new Semaphore(1, 1, portName + "Sync", out isCreated);
+        SerialPort = new SerialPort(portName, baudRate, parity, dataBits, stopBits);
+    }
+
+    public void Open()
+    {
+        _sync.WaitOne();
+        SerialPort.Open();
+    }
+
+    public void Close()
+    {
+        SerialPort.Close();
+        _sync.Release();
+    }
+
+    public void Dispose()
+    {
+        SerialPort.Close();
+        SerialPort.Dispose();
+        _sync.Dispose();
+    }
+
+    private readonly Semaphore _sync;
+}

@@ -1,0 +1,8 @@
+namespace Calibration.Configuration.CalibrationTree.PointsInputsCalibration
+{
+    public enum SensorPointType
+    {
+        Shared,
+        PerChannel
+    }
+}

@@ -1,0 +1,22 @@
+namespace Calibration.Configuration.CalibrationTree
+{
+	using System;
+	using System.Runtime.Serialization;
+
+	using Base;
+
+	/// <summary>
+	/// Таймаут установки
+	/// </summary>
+	[Serializable]
+	[DataContract]
+	public class SensorTimeout : ChannelSetting
+	{
+		/// <summary>
+		/// Marker setting for the settling timeout.
+		/// </summary>
+		public SensorTimeout()
+		{
+		}
+	}
+}

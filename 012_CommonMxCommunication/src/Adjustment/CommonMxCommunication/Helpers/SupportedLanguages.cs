@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+
+namespace Adjustment.CommonMxCommunication.Helpers
+{
+    internal static class SupportedLanguages
+    {
+        static SupportedLanguages()
+        {
+            // Each language maps to a modifier number and a code page number, and the keys are
+            // two-letter language codes.
+            LanguageToModificator = new Dictionary<string, ModificatorToAscii>
+            {
+                {"en", new ModificatorToAscii(129, 850)},
+                {"ru", new ModificatorToAscii(130, 1251)},
+                {"de", new ModificatorToAscii(131, 850)},
+            };
+        }
+        
+        public static IReadOnlyDictionary<string, ModificatorToAscii> LanguageToModificator { get; private set; }
+    }
+    
+    /// <summary>
+    /// Pairs a modifier number with a code page number.
+    /// </summary>
+    internal class ModificatorToAscii
+    {
+        public ModificatorToAscii(int modificator, int tableCode)
+        {
+            TableCode = tableCode;
+            Modificator = modificator;
+        }
+        
+        public int TableCode { get; private set; }
+        
+        public int Modificator { get; private set; }
+    }
+}

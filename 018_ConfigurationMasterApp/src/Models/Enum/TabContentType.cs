@@ -1,0 +1,32 @@
+namespace ConfigurationMaster.App.Models.Enum;
+
+/// <summary>
+/// Тип контента
+/// </summary>
+public enum TabContentType
+{
+    /// <summary>
+    /// По умоланию
+    /// </summary>
+    Default,
+
+    /// <summary>
+    /// Калибровка
+    /// </summary>
+    Сalibration,
+
+    /// <summary>
+    /// Манипуляции
+    /// </summary>
+    Manipulation,
+
+    /// <summary>
+    /// Итоговый
+    /// </summary>
+    Total,
+
+    /// <summary>
+    /// Соединение с платой Aura
+    /// </summary>
+    MellelixConnection,
+}

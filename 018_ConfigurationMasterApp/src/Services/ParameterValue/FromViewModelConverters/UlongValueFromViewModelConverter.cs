@@ -1,0 +1,51 @@
+using ConfigurationMaster.App.Extensions;
+using ConfigurationMaster.App.Models.Extensions;
+using ConfigurationMaster.App.ViewModels.Inputs;
+using ConfigurationMaster.Model.Communication;
+using ConfigurationMaster.Model.Communication.Values;
+
+namespace ConfigurationMaster.App.Services.ParameterValue.FromViewModelConverters;
+
+/// <summary>
+/// Turns an integer input field back into a Ulong value model.
+/// </summary>
+internal class UlongValueFromViewModelConverter : ValueFromViewModelConverterBase, IValueFromViewModelConverter
+{
+	public UlongValueFromViewModelConverter() : base(ElementType.Ulong) { }
+
+	public ValueModelBase GetModel(InputViewModelBase valueViewModelBase)
+	{
+		// Any other input type yields 0.
+		IntegerInputViewModel? integerViewModel = valueViewModelBase as IntegerInputViewModel;
+		if (integerViewModel is null)
+		{
+			return new UlongValueModel(0);
+		}
+
+		return new UlongValueModel(integerViewModel.GetValue());
+	}
+
+	/// <summary>
+	/// Writes the field's value into an existing Long or Ulong model; a Long target is tried first,
+	/// any other target is left unchanged.
+	/// </summary>
+	public void SetValue(ValueModelBase destModel, InputViewModelBase sourceViewModel)
+	{
+		IntegerInputViewModel? integerViewModel = sourceViewModel as IntegerInputViewModel;
+		if (integerViewModel is null)
+		{
+			return;
+		}
+
+		ulong val = integerViewModel.GetValue();
+		LongValueModel? longValueModel = destModel as LongValueModel;
+		if (longValueModel is not null)
+		{
+			longValueModel.SetValue(val);
+			return;
+		}
+
+		UlongValueModel? ulongValueModel = destModel as UlongValueModel;
+		ulongValueModel?.SetValue(val);
+	}
+}

@@ -1,0 +1,15 @@
+/*
+ * Code-behind for the settings view; it only loads its markup.
+ */
+using System.Windows.Controls;
+
+namespace FenleLix.Views
+{
+    public partial class SettingsView : UserControl
+    {
+        public SettingsView()
+        {
+            InitializeComponent();
+        }
+    }
+}
