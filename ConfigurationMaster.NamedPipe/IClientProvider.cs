@@ -1,0 +1,6 @@
+namespace ConfigurationMaster.NamedPipe;
+
+public interface IClientProvider
+{
+    IClient CreateClient(string channelName);
+}

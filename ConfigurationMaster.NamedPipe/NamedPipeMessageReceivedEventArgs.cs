@@ -1,0 +1,6 @@
+namespace ConfigurationMaster.NamedPipe;
+
+public class NamedPipeMessageReceivedEventArgs(string message) : EventArgs
+{
+    public string Message { get; } = message;
+}
