@@ -1,6 +1,6 @@
 /*
- * Pairs a SerialPort with a named semaphore of count one, so that Open and Close bracket exclusive
- * use of the port.
+ * Pairs a SerialPort with a semaphore of count one (named on Windows), so that Open and Close
+ * bracket exclusive use of the port.
  */
 using System;
 using System.IO.Ports;
@@ -13,9 +13,13 @@ public class ConcurrentSerialPort : IDisposable
     public ConcurrentSerialPort(string portName, int baudRate, Parity parity, int dataBits, StopBits stopBits)
     {
         bool isCreated;
-        // The name is the port name plus a fixed suffix, so every instance for the same port
-        // shares one count, including instances in another process.
-        _sync = new Semaphore(1, 1, portName + "Sync", out isCreated);
+        // On Windows the name is the port name plus a fixed suffix, so every instance for the same
+        // port shares one count, including instances in another process. Named semaphores exist
+        // only on Windows; elsewhere the count belongs to this instance, and the pool keeps one
+        // instance per port.
+        _sync = OperatingSystem.IsWindows()
+            ? new Semaphore(1, 1, portName + "Sync", out isCreated)
+            : new Semaphore(1, 1);
         SerialPort = new SerialPort(portName, baudRate, parity, dataBits, stopBits);
     }
 

@@ -6,13 +6,13 @@ namespace Calibration.Configuration
     public class CalibrationTreeProviderFactory
     {
         /// <summary>
-        /// Only Json5 is supported; any other provider type throws ArgumentOutOfRangeException.
+        /// Only JSON5 is supported; any other provider type throws ArgumentOutOfRangeException.
         /// </summary>
         public ICalibrationTreeProvider GetInstance(ProviderType providerType, string deviceLanguage)
         {
             switch (providerType)
             {
-                case ProviderType.Json5:
+                case ProviderType.JSON5:
                     return new CalibrationTreeProviderJson5(deviceLanguage);
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -13,11 +13,10 @@ namespace Calibration.Configuration.JsonConverters
         #region Fields
 
         /// <summary>
-        /// Static, so once set, CanConvert refuses CalibrationTree for every later read in the
-        /// process. It must be set before the ToObject call below, which would otherwise re-enter
-        /// this converter.
+        /// Set only while ReadJson reads the tree body, so that the ToObject call below does not
+        /// re-enter this converter; later reads convert again.
         /// </summary>
-        private static bool _wasConverted;
+        private bool _wasConverted;
 
         #endregion
 
@@ -54,7 +53,14 @@ namespace Calibration.Configuration.JsonConverters
                     else
                         return null;
             _wasConverted = true;
-            return jObject.ToObject<CalibrationTree>(serializer);
+            try
+            {
+                return jObject.ToObject<CalibrationTree>(serializer);
+            }
+            finally
+            {
+                _wasConverted = false;
+            }
         }
 
         public override bool CanWrite => false;
