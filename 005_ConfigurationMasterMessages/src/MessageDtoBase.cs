@@ -18,7 +18,14 @@ public enum MessageTypeDto
     StartManipulation,
     ManipulationData,
     StopManipulation,
-    Position
+    Position,
+
+    // Names the resolvers use for the same numbers.
+    WriteParametersResultMessage = WriteParametersResult,
+    BaseResponseMessage = BaseResponse,
+    ConfigurationMasterPosition = Position,
+    /// <summary>A message without a MessageType field; no resolver accepts it.</summary>
+    NoMatter = -1
 }
 
 public abstract class MessageBaseDto

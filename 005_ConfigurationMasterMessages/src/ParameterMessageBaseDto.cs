@@ -15,7 +15,13 @@ public enum ElementTypeDto
     String,
     Stream,
     IpAddress,
-    Bool
+    Bool,
+
+    // Names the value resolvers use for the same numbers.
+    Long = Signed,
+    Int64 = Signed,
+    Ulong = Unsigned,
+    UInt64 = Unsigned
 }
 
 /// <summary>

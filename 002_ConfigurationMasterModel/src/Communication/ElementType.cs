@@ -16,5 +16,14 @@ public enum ElementType
     String,
     Stream,
     IpAddress,
-    Bool
+    Bool,
+
+    // Names the app's converters and writers use for the same numbers.
+    Long = Signed,
+    Ulong = Unsigned,
+    Compacted = Signed,
+    Uncompacted = Unsigned,
+    Float32 = Float,
+    /// <summary>No type known (a parameter the device context lacks); never sent by the configurator.</summary>
+    None = -1
 }

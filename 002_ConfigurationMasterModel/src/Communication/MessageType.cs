@@ -18,5 +18,13 @@ public enum MessageType
     StartManipulation,
     ManipulationData,
     StopManipulation,
-    Position
+    Position,
+
+    // Names the resolvers and handlers use for the same numbers.
+    Configure = ConfigureDevice,
+    CloseApp = CloseApplication,
+    WriteParametersMessage = WriteParameters,
+    BaseResponseMessage = BaseResponse,
+    Calibration = StartCalibration,
+    ConfigurationMasterPosition = Position
 }

@@ -151,7 +151,7 @@ public class LogicEvaluator
             if (!string.IsNullOrEmpty(parameterAction.Value.Value))
             {
                 // Setting a value re-evaluates the steps, so one step can trigger further rules.
-                classParameter.SetValue(parameterAction.Value.Value, evaluateSteps: true);
+                classParameter.SetValue(parameterAction.Value.Value, callEventHandler: true);
             }
         }
     }

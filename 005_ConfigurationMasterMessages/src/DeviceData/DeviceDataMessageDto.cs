@@ -5,7 +5,11 @@ namespace ConfigurationMaster.Messages.DeviceData;
 public enum DeviceStatusDto
 {
     Online,
-    Offline
+    Offline,
+
+    // Names the resolvers and test data use: a device that communicates is online.
+    Active = Online,
+    Communication = Online
 }
 
 /// <summary>

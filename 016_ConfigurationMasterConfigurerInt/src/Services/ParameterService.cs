@@ -40,7 +40,7 @@ namespace ConfigurationMaster.ConfigurerIntegration.Services
                 // gets an empty string value instead of null.
                 attributeValueModel ??= new StringValueModel();
 
-                var attributeMessageModel = new AttributeMessageModel(attributeType, attributeMessageDto.Name,
+                var attributeMessageModel = new AttributeMessageModel((AttributeType)attributeType, attributeMessageDto.Name,
                     attributeValueModel);
                 attributes.Add(attributeMessageModel);
             }
@@ -53,7 +53,7 @@ namespace ConfigurationMaster.ConfigurerIntegration.Services
             parameterValueModel ??= new StringValueModel();
 
             return new ParameterMessageModel(parameterMessageDto.Id, parameterMessageDto.Uid, parameterMessageDto.Name,
-                parameterMessageDto.FullName, parameterValueModel, attributes, parameterMessageDto.ElementType);
+                parameterMessageDto.FullName, parameterValueModel, attributes, (ElementType)parameterMessageDto.ElementType);
         }
 
         /// <summary>
@@ -79,14 +79,14 @@ namespace ConfigurationMaster.ConfigurerIntegration.Services
 
             // An empty string DTO replaces a missing resolver or a null result, so the written
             // message always carries a value object.
-            var parameterValueMessage = GetValueResolver(valueElementType)
+            var parameterValueMessage = GetValueResolver((ElementTypeDto)valueElementType)
                                             ?.GetMessage(writeParamterMessageModel.ParameterValueModel) ??
                                         new StringValueMessageDto();
 
             var writeParameterMessageDto = new WriteParameterMessageDto
             {
                 Name = writeParamterMessageModel.Name,
-                ElementType = writeParamterMessageModel.ElementType,
+                ElementType = (ElementTypeDto)writeParamterMessageModel.ElementType,
                 Id = writeParamterMessageModel.Id,
                 ParameterValueMessage = parameterValueMessage
             };

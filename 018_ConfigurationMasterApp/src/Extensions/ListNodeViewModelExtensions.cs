@@ -1,5 +1,4 @@
 using ConfigurationMaster.App.Models.EventArgs;
-using ConfigurationMaster.App.ViewModels.Indicators;
 using ConfigurationMaster.App.ViewModels.Inputs;
 using ConfigurationMaster.App.ViewModels.Inputs.ComboBox;
 using ConfigurationMaster.App.ViewModels.ParameterList;

@@ -36,6 +36,12 @@ internal static class NumberValueViewModelExtensions
         return result.Trim();
     }
 
+    /// <summary>
+    /// A choice has no range, so its tooltip shows the current choice only.
+    /// </summary>
+    internal static string GetMinMaxValueTooltip(this EnumValueModel enumValue) =>
+        $"{Localization.Parameter.CurrentValue}: {enumValue.GetString()}";
+
     internal static string GetMinMaxValueTooltip(
         this INumberValue numberVal,
         AttributeMessageModel? minValAttr,

@@ -80,7 +80,7 @@ namespace ConfigurationMaster.App.TemplatedControls
                         Localization.MessageBox.ClosingTheAppTitle,
                         this);
 
-                    if (dialog == UserControls.MessageBox.MessageBoxButton.Yes)
+                    if (dialog == Models.Enum.MessageBoxResult.Yes)
                     {
                         // Calling Close again re-enters OnClosing; with the flag set, it skips the
                         // prompt and takes the fade-out branch.

@@ -9,16 +9,11 @@ namespace ConfigurationMaster.App.UserControls;
 /// <summary>
 /// Code-behind for the device panel; layout, styles and bindings live in the paired XAML.
 /// </summary>
-public class DeviceUserControl : UserControl
+public partial class DeviceUserControl : UserControl
 {
     public DeviceUserControl()
     {
         // Must run in the constructor so the XAML tree exists before bindings attach.
         InitializeComponent();
-    }
-
-    private void InitializeComponent()
-    {
-        AvaloniaXamlLoader.Load(this);
     }
 }

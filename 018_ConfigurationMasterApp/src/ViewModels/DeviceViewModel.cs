@@ -39,14 +39,8 @@ public class DeviceViewModel : ViewModelBase
 
     public void UpdateData(ConfigureDeviceMessageModel deviceMessageModel)
     {
+        // A blank user name already falls back to the device name here.
         Name = GetDisplayName(deviceMessageModel);
-
-        // Runs only when the user name is blank or whitespace, so Name then becomes that blank
-        // value, replacing the display name.
-        if (string.IsNullOrWhiteSpace(deviceMessageModel.UserDeviceName))
-        {
-            Name = deviceMessageModel.UserDeviceName;
-        }
 
         Address = deviceMessageModel.DeviceAddress;
         Number = deviceMessageModel.DeviceNumber;

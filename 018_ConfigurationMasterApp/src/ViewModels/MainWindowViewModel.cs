@@ -21,7 +21,6 @@ using ConfigurationMaster.App.Models.ButtonParameter;
 using ConfigurationMaster.App.Models.Enum;
 using ConfigurationMaster.App.Models.EventArgs;
 using ConfigurationMaster.App.Models.EventArgs.Tab;
-using ConfigurationMaster.App.Models.Status;
 using ConfigurationMaster.App.Services;
 using ConfigurationMaster.App.Services.ParameterValue;
 using ConfigurationMaster.App.Services.Tabs;
@@ -31,15 +30,12 @@ using ConfigurationMaster.App.ViewModels.Tabs;
 using ConfigurationMaster.App.ViewModels.Tabs.TabContent;
 using ConfigurationMaster.App.ViewModels.Tabs.TabContent.MellelixConnection;
 using ConfigurationMaster.App.ViewModels.Tabs.TabContent.Manipulation;
-using ConfigurationMaster.App.ViewModels.Tabs.TabContent.TabContentDescription;
 using ConfigurationMaster.ConfigurerIntegration;
 using ConfigurationMaster.ConfigurerIntegration.Interfaces;
 using ConfigurationMaster.JsonParser;
 using ConfigurationMaster.JsonParser.Model;
 using ConfigurationMaster.Model;
 using ConfigurationMaster.Model.Communication;
-using ConfigurationMaster.Model.Communication.CommunicationModel;
-using ConfigurationMaster.Model.Communication.CommunicationModel.Extensions;
 using ConfigurationMaster.Model.Communication.DeviceData;
 using ConfigurationMaster.Model.Communication.Values;
 using ConfigurationMaster.Model.Communication.WriteParameters;
@@ -456,8 +452,6 @@ public class MainWindowViewModel : WindowViewModelBase
                 DeviceViewModel.SetOffline();
                 _titlePageViewModel.DisableButtons(disabledOnOfflineDeviceTitlePageButtons, disabledOnOfflineButtonTooltip);
                 break;
-            case DeviceStatus.Blocked:
-            case DeviceStatus.Passive:
             default:
                 DeviceViewModel.SetOnline();
                 _titlePageViewModel.EnableButtons(disabledOnOfflineDeviceTitlePageButtons);
@@ -475,7 +469,7 @@ public class MainWindowViewModel : WindowViewModelBase
             {
                 if (deviceDataModel.DeviceStatus == DeviceStatus.Measure)
                 {
-                    Tabs.DisableTabById(calibrationTab.Value.TabId);
+                    Tabs.DisableTabById(calibrationTab.Value.TabId, disabledOnOfflineButtonTooltip);
                 }
                 else
                 {
@@ -489,7 +483,7 @@ public class MainWindowViewModel : WindowViewModelBase
             {
                 if (deviceDataModel.DeviceStatus == DeviceStatus.Measure)
                 {
-                    Tabs.DisableTabById(manipulationTab.Value.TabId);
+                    Tabs.DisableTabById(manipulationTab.Value.TabId, disabledOnOfflineButtonTooltip);
                 }
                 else
                 {
@@ -520,9 +514,9 @@ public class MainWindowViewModel : WindowViewModelBase
             }
 
             var jsonFileParser = new JsonParser.JsonParser(_configurationFilePath);
-            // A file that fails to parse still gives an empty root, so loading continues with no
-            // blocks.
-            var jsonRoot = jsonFileParser.Parse() ?? new JsonRoot();
+            // A file that fails to parse has no title page to show, so it ends in the error panel.
+            var jsonRoot = jsonFileParser.Parse()
+                           ?? throw new InvalidDataException($"Cannot read the configuration file {_configurationFilePath}");
             // The localization file sits next to the configuration file, for example
             // "dev/Probe.json" gives "dev/Probe_loc.json". Replace removes every ".json" in the
             // path, not only the extension.
@@ -646,7 +640,7 @@ public class MainWindowViewModel : WindowViewModelBase
             // mode with no matching block gets a new block with no steps, which leaves the tab
             // list empty.
             var block = _wizardRoot.Blocks.FirstOrDefault(x=>x.Name.Trim().ToLower().Equals(selectedMode)) 
-                        ?? new Block(_wizardRoot, selectedMode, new());
+                        ?? new Block(_wizardRoot, selectedMode, new() { BlockName = new(), Options = new(), Steps = new() { StepsDictionary = new() } });
             _activeBlock = block;
             SetActiveBlock(block);
         }
@@ -811,7 +805,7 @@ public class MainWindowViewModel : WindowViewModelBase
             }
             else
             {
-                Buttons.DisableButton(MainContentButtonType.Writing);
+                Buttons.DisableButton(MainContentButtonType.Writing, Localization.Buttons.DeviceOfflineButtonTooltip);
             }
 
             if (_deviceContext.GetChangedParameters().Count > 0 && DeviceViewModel.IsOnline)
@@ -912,7 +906,7 @@ public class MainWindowViewModel : WindowViewModelBase
             {
                 _isCalibrationStarted = true;
             }
-            Tabs.DisableTabByIds(disabledTabIds);
+            Tabs.DisableTabByIds(disabledTabIds, Localization.Calibration.CalibrationProcessing);
             Buttons.HideButtons(new()
             {
                 MainContentButtonType.Previous,

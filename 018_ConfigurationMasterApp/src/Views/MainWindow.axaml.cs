@@ -36,7 +36,7 @@ public partial class MainWindow : AppWindowBase<MainWindowViewModel>
         });
     }
 
-    private async Task ShowTitlePageAsync(IInteractionContext<TitlePage.TitlePageViewModel, string> interactionContext)
+    private async Task ShowTitlePageAsync(IInteractionContext<ViewModels.TitlePage.TitlePageViewModel, string> interactionContext)
     {
         var dialog = new TitlePageWindow();
         dialog.DataContext = interactionContext.Input;

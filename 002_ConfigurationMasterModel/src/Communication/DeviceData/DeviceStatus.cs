@@ -6,5 +6,8 @@ namespace ConfigurationMaster.Model.Communication.DeviceData;
 public enum DeviceStatus
 {
     Online,
-    Offline
+    Offline,
+
+    /// <summary>The device is busy measuring, so it takes no writes: shown as offline.</summary>
+    Measure = Offline
 }

@@ -29,4 +29,14 @@ public enum TabContentType
     /// Соединение с платой Aura
     /// </summary>
     MellelixConnection,
+
+    /// <summary>
+    /// Соединения KXY1-M02
+    /// </summary>
+    KxyConnection,
+
+    /// <summary>
+    /// Проверка функций KXY1-M02
+    /// </summary>
+    KxyValidation,
 }

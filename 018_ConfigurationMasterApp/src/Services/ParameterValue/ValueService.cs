@@ -9,6 +9,7 @@ using ConfigurationMaster.App.Services.ParameterValue.ValueWriters.ModelValueWri
 using ConfigurationMaster.App.Services.ParameterValue.ValueWriters.ViewModelValueWriters;
 using ConfigurationMaster.App.ViewModels.Inputs;
 using ConfigurationMaster.Model.Communication;
+using ConfigurationMaster.Model.Communication.Attribute;
 using ConfigurationMaster.Model.Communication.Values;
 
 namespace ConfigurationMaster.App.Services.ParameterValue;
@@ -55,7 +56,7 @@ internal class ValueService : IValueService
         {
             // An element type with no converter gets an empty, unbound string input; no
             // valueChanged handler is attached, so edits there raise nothing.
-            return new StringInputViewModel(string.Empty);
+            return new StringInputViewModel(string.Empty, isEditable: false);
         }
 
         return converter.GetInputViewModel(value, minValAttr, maxValAttr, uomAttr, valueChanged);

@@ -32,4 +32,11 @@ internal class MellelixConnectionTabContentFactory
         IDeviceContext deviceContext, Step? step,
         EventHandler<ParameterUpdatedEventArgs> parameterUpdatedEventHandler,
         WizardRoot? wizardRoot) => new MellelixConnectionTabContentViewModel(step.Id, step.Name, deviceContext, wizardRoot);
+
+    public TabContentViewModelBase CreateContentViewModel(Guid tabId, string tabName, IDeviceContext deviceContext,
+        EventHandler<ParameterUpdatedEventArgs> parameterUpdatedEventHandler, Step step)
+    {
+        // The connection tab reads the wizard answers, so it can only be built with the wizard root.
+        throw new NotSupportedException();
+    }
 }

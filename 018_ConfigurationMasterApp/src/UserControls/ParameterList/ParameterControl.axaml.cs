@@ -6,7 +6,7 @@ using ConfigurationMaster.App.ViewModels.ParameterList;
 
 namespace ConfigurationMaster.App.UserControls.ParameterList
 {
-    public class ParameterControl : UserControl
+    public partial class ParameterControl : UserControl
     {
         /// <summary>
         /// The default width of 1 applies until a value is set.
@@ -59,17 +59,5 @@ namespace ConfigurationMaster.App.UserControls.ParameterList
         /// </summary>
         private static Rect GetControlBounds(object? control) => 
             (control as Control)?.Bounds ?? default;
-
-
-        /// <summary>
-        /// Passing false skips loading the XAML, leaving the row without its children.
-        /// </summary>
-        public void InitializeComponent(bool loadXaml = true)
-        {
-            if (loadXaml)
-            {
-                AvaloniaXamlLoader.Load(this);
-            }
-        }
     }
 }

@@ -23,7 +23,7 @@ using Avalonia.Styling;
 
 namespace ConfigurationMaster.App.UserControls.ParameterTable;
 
-public class ParameterTableControl : UserControl
+public partial class ParameterTableControl : UserControl
 {
     public ParameterTableControl()
     {
@@ -35,15 +35,5 @@ public class ParameterTableControl : UserControl
         var totalWidth = sender is Control control ? control.Bounds.Width : 0;
         var viewModel = DataContext as ParameterTableViewModel ?? new ParameterTableViewModel([]);
         viewModel.SetWidth(totalWidth);
-    }
-
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.2.3.0")]
-    [ExcludeFromCodeCoverage]
-    public void InitializeComponent(bool loadXaml = true)
-    {
-        if (loadXaml)
-        {
-            AvaloniaXamlLoader.Load(this);
-        }
     }
 }

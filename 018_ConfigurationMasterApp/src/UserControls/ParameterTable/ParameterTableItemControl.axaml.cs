@@ -23,20 +23,10 @@ using Avalonia.Styling;
 
 namespace ConfigurationMaster.App.UserControls.ParameterTable;
 
-public class ParameterTableItemControl : UserControl
+public partial class ParameterTableItemControl : UserControl
 {
     public ParameterTableItemControl()
     {
         this.InitializeComponent();
-    }
-
-    [GeneratedCode("Avalonia.Generators.NameGenerator.InitializeComponentCodeGenerator", "11.2.3.0")]
-    [ExcludeFromCodeCoverage]
-    public void InitializeComponent(bool loadXaml = true)
-    {
-        if (loadXaml)
-        {
-            AvaloniaXamlLoader.Load(this);
-        }
     }
 }

@@ -3,6 +3,7 @@ using Avalonia.Controls;
 using Avalonia.Input;
 using Avalonia.Media;
 using Avalonia.ReactiveUI;
+using ReactiveUI;
 using Avalonia.Threading;
 using ConfigurationMaster.App.Extensions;
 using ConfigurationMaster.App.ViewModels.Tabs;

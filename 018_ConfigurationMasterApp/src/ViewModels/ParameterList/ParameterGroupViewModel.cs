@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
 using Avalonia;
-using ConfigurationMaster.JsonParser.Definitions;
 using ReactiveUI;
 
 namespace ConfigurationMaster.App.ViewModels.ParameterList;

@@ -2,7 +2,6 @@ using System;
 using Avalonia;
 using Avalonia.Controls;
 using ConfigurationMaster.App.Constants;
-using ConfigurationMaster.App.Interfaces;
 using ConfigurationMaster.App.Models.EventArgs;
 using ConfigurationMaster.App.ViewModels.Inputs;
 using ConfigurationMaster.Model;

@@ -1,10 +1,10 @@
 using Avalonia.Collections;
 using ConfigurationMaster.App.Extensions;
-using ConfigurationMaster.App.Services.Extensions;
 using ConfigurationMaster.Model;
 using ConfigurationMaster.Services;
 using DynamicData;
 using ReactiveUI;
+using System.Reactive.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;

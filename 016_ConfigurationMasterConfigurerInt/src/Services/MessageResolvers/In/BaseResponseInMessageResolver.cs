@@ -17,6 +17,6 @@ internal class BaseResponseInMessageResolver : InMessageResolverBase, IInMessage
     {
         var dto = messageContent.DeserializeBaseResponseMessage();
 
-        return new BaseResponseMessageModel(dto.MessageId, dto.RequestId, dto.MessageType, dto.IsError, dto.ErrorMessage);
+        return new BaseResponseMessageModel(dto.MessageId, dto.RequestId, (MessageType)dto.MessageType, dto.IsError, dto.ErrorMessage);
     }
 }

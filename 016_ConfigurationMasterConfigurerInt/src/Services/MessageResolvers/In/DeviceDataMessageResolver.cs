@@ -32,6 +32,6 @@ internal class DeviceDataMessageResolver : InMessageResolverBase, IInMessageReso
             parameters.Add(model);
         }
 
-        return new DeviceDataModel(dto.MessageId, dto.DeviceId,dto.DeviceName, dto.DeviceStatus, dto.StatusCheckDate, dto.ErrorMessage, parameters);
+        return new DeviceDataModel(dto.MessageId, dto.DeviceId,dto.DeviceName, (DeviceStatus)dto.DeviceStatus, dto.StatusCheckDate, dto.ErrorMessage, parameters);
     }
 }

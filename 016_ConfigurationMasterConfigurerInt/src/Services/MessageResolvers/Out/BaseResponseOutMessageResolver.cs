@@ -22,7 +22,7 @@ internal class BaseResponseOutMessageResolver : OutMessageResolverBase, IOutMess
             return string.Empty;
         }
 
-        var dto = new BaseResponseMessageDto(baseResponseMessageModel.MessageId, baseResponseMessageModel.RequestId, baseResponseMessageModel.MessageType, baseResponseMessageModel.IsError, baseResponseMessageModel.ErrorMessage);
+        var dto = new BaseResponseMessageDto(baseResponseMessageModel.MessageId, baseResponseMessageModel.RequestId, (MessageTypeDto)baseResponseMessageModel.MessageType, baseResponseMessageModel.IsError, baseResponseMessageModel.ErrorMessage);
 
         return dto.SerializeBaseResponseMessage();
     }

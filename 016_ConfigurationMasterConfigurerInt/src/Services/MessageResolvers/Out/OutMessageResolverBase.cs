@@ -1,3 +1,4 @@
+using ConfigurationMaster.ConfigurerIntegration.Exceptions;
 using ConfigurationMaster.Model.Communication;
 
 namespace ConfigurationMaster.ConfigurerIntegration.Services.MessageResolvers.Out;
@@ -18,5 +19,13 @@ public partial class OutMessageResolverBase
     public bool IsDataSatisfied(MessageModelBase outMessageModelBase)
     {
         return outMessageModelBase.MessageType.Equals(_type);
+    }
+
+    /// <summary>
+    /// The model this resolver was chosen for, as its own type; any other model is a dispatch fault.
+    /// </summary>
+    protected T GetTypedMessage<T>(MessageModelBase outMessageModelBase) where T : MessageModelBase
+    {
+        return outMessageModelBase as T ?? throw new IncorrectMessageModelForResolverException(GetType(), outMessageModelBase);
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using ConfigurationMaster.App.Extensions;
-using ConfigurationMaster.App.Models.Extensions;
 using ConfigurationMaster.App.ViewModels.Inputs;
 using ConfigurationMaster.App.ViewModels.Inputs.ComboBox;
 using ConfigurationMaster.Model.Communication;

@@ -1,5 +1,4 @@
 using ConfigurationMaster.App.Extensions;
-using ConfigurationMaster.App.Models.Extensions;
 using ConfigurationMaster.App.ViewModels.Inputs;
 using ConfigurationMaster.Model.Communication;
 using ConfigurationMaster.Model.Communication.Values;

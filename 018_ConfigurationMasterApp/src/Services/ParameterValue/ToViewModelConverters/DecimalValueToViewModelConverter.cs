@@ -9,12 +9,12 @@ using ConfigurationMaster.Model.Communication.Values;
 namespace ConfigurationMaster.App.Services.ParameterValue.ToViewModelConverters;
 
 /// <summary>
-/// Builds a restricted decimal input for Unsigned parameters from a float model plus optional min,
+/// Builds a decimal input for Float parameters from a float model plus optional min,
 /// max and unit attributes.
 /// </summary>
 internal class DecimalValueToViewModelConverter : ValueToViewModelConverterBase, IValueToViewModelConverter
 {
-    private static readonly ElementType SatisfiedType = ElementType.Unsigned;
+    private static readonly ElementType SatisfiedType = ElementType.Float;
 
     public DecimalValueToViewModelConverter() : base(SatisfiedType)
     {
@@ -35,7 +35,7 @@ internal class DecimalValueToViewModelConverter : ValueToViewModelConverterBase,
         string uom = uomAttr?.AttributeValueModel.GetString() ?? string.Empty;
 
         DecimalInputViewModel inputViewModel =
-            new DecimalInputViewModel(decimalValue, minValue, maxValue, uom, restrict: true);
+            new DecimalInputViewModel(decimalValue, minValue, maxValue, uom, isEditable: true);
         // Subscribed after construction, so setting the initial value in the constructor does not
         // call the handler.
         inputViewModel.ValueChanged += valueChanged;

@@ -31,7 +31,7 @@ internal class EnumValueToViewModelConverter : ValueToViewModelConverterBase, IV
         Dictionary<int, string> possibleValues = (valueModel as EnumValueModel)?.PossibleValues ?? new();
         int selectedValue = enumValueModel?.TypedValue ?? 0;
 
-        ComboBoxViewModel inputViewModel = new ComboBoxViewModel(possibleValues, selectedValue, restrict: true);
+        ComboBoxViewModel inputViewModel = new ComboBoxViewModel(possibleValues, selectedValue, isEditable: true);
         inputViewModel.ValueChanged += valueChanged;
 
         return inputViewModel;

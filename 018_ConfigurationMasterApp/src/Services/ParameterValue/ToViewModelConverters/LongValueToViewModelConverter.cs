@@ -38,7 +38,7 @@ internal class LongValueToViewModelConverter : ValueToViewModelConverterBase, IV
 		// With no unit attribute the field shows an empty unit text.
 		string uom = uomAttr?.AttributeValueModel.GetString() ?? string.Empty;
 		IntegerInputViewModel viewModel =
-			new IntegerInputViewModel(canNegative: true, value, (ulong)min, (ulong)max, uom);
+			new IntegerInputViewModel(isEditable: true, value, (ulong)min, (ulong)max, uom);
 		viewModel.ValueChanged += valueChanged;
 		return viewModel;
 	}

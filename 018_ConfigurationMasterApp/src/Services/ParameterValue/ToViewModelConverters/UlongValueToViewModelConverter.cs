@@ -35,7 +35,7 @@ namespace ConfigurationMaster.App.Services.ParameterValue.ToViewModelConverters
 			// With no unit attribute the field shows an empty unit text.
 			string uom = uomAttr?.AttributeValueModel.GetString() ?? string.Empty;
 			IntegerInputViewModel viewModel =
-				new IntegerInputViewModel(canNegative: true, value, min, max, uom);
+				new IntegerInputViewModel(isEditable: true, value, min, max, uom);
 			viewModel.ValueChanged += valueChanged;
 			return viewModel;
 		}

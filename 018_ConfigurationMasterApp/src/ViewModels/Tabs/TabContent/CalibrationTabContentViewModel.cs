@@ -149,15 +149,15 @@ internal class CalibrationTabContentViewModel : TabContentViewModelBase {
         // used, so later name lookups and writes do not hit null.
         _stageParameter = DeviceContext.GetParameter(CalibrationStageParameterUid) ??
             new ParameterMessageModel(Guid.Empty, CalibrationStageParameterUid, string.Empty, string.Empty,
-                new EnumValueModel(new Dictionary<int, string>(), 0), []);
+                new EnumValueModel(new Dictionary<int, string>(), 0), [], ElementType.Enum);
         
         _calibrationParameter = DeviceContext.GetParameter(StartCalibrationParameterUid) ??
             new ParameterMessageModel(Guid.Empty, StartCalibrationParameterUid, string.Empty, string.Empty,
-                new EnumValueModel(new Dictionary<int, string>(), 0), []);
+                new EnumValueModel(new Dictionary<int, string>(), 0), [], ElementType.Enum);
 
         _valvePositionParameter = DeviceContext.GetParameter(ValvePositionParameterUid) ??
             new ParameterMessageModel(Guid.Empty, ValvePositionParameterUid, string.Empty, string.Empty,
-                new EnumValueModel(new Dictionary<int, string>(), 0), []);
+                new EnumValueModel(new Dictionary<int, string>(), 0), [], ElementType.Enum);
         
         _communicationService = ConfigurationMaster.Services.ServiceInjector.GetService<ICommunicationService>();
         _valueService = ConfigurationMaster.Services.ServiceInjector.GetService<IValueService>();
@@ -389,7 +389,7 @@ internal class CalibrationTabContentViewModel : TabContentViewModelBase {
         System.Windows.Input.ICommand command,
         string text
     ) {
-        return new ButtonViewModel(text, text, command);
+        return new ButtonViewModel(text, text, command, visible: true, disabled: false);
     }
 
     /// <summary>
@@ -484,7 +484,7 @@ internal class CalibrationTabContentViewModel : TabContentViewModelBase {
             async (messageModelBase) => {
                 // On failure of the first write the loader stays visible; only the second callback
                 // hides it.
-                if (messageModelBase is not WriteParametersResultMessageModel or { IsError: true }) {
+                if (messageModelBase is not WriteParametersResultMessageModel { IsError: false }) {
                     return;
                 }
 
@@ -495,7 +495,7 @@ internal class CalibrationTabContentViewModel : TabContentViewModelBase {
                     (resetMessageModelBase) => {
                         ResetAccidentsButtonViewModel.HideLoader();
 
-                        if (resetMessageModelBase is not WriteParametersResultMessageModel or { IsError: true }) {
+                        if (resetMessageModelBase is not WriteParametersResultMessageModel { IsError: false }) {
                             return;
                         }
 
@@ -681,7 +681,7 @@ internal class CalibrationTabContentViewModel : TabContentViewModelBase {
             { 2, Localization.Calibration.MovingDown },
             { 3, Localization.Calibration.MovingUp },
             { 4, Localization.Calibration.CalibrationСomplete }
-        }, (int)valueModelBase.TypedValue);
+        }, (int)valueModelBase.TypedValue, isEditable: false);
         
         comboboxViewModel.Disable(string.Empty);
         return comboboxViewModel;

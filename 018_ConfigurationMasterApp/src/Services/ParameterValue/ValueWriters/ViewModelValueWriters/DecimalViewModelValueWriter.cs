@@ -5,12 +5,12 @@ using ConfigurationMaster.Model.Communication.Values;
 namespace ConfigurationMaster.App.Services.ParameterValue.ValueWriters.ViewModelValueWriters;
 
 /// <summary>
-/// Copies a float value model into a decimal input for the Unsigned element type; any other pairing
+/// Copies a float value model into a decimal input for the Float element type; any other pairing
 /// of input and model is ignored.
 /// </summary>
 internal class DecimalViewModelValueWriter : ViewModelValueWriterBase, IViewModelValueWriter
 {
-    private static readonly ElementType ElementType = ElementType.Unsigned;
+    private static readonly ElementType ElementType = ElementType.Float;
 
     public DecimalViewModelValueWriter() : base(ElementType)
     {

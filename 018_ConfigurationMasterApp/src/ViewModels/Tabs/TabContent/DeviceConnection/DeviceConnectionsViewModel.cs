@@ -21,7 +21,7 @@ public class DeviceConnectionsViewModel : ViewModelBase
 
     public ObservableCollection<IoValue> Ports { get; } = [];
 
-    public DeviceConnectionsViewModel(Model.DeviceConnection deviceConnection)
+    public DeviceConnectionsViewModel(DeviceConnection deviceConnection)
     {
         DeviceName = "Сигналы, подключаемые к " + deviceConnection.Device.Name;
         DeviceDescription = deviceConnection.IsMain ? "Основной модуль" : "Дополнительный модуль";

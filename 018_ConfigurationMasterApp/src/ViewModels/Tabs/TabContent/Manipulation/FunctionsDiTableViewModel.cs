@@ -69,7 +69,7 @@ internal class FunctionsDiTableViewModel : ViewModelBase
             // through SetValue.
             if (function is null)
             {
-                function = new ParameterTableItemViewModel(parameter.Id, parameter.Name, parameter.FullName, valueViewModel);
+                function = new ParameterTableItemViewModel(parameter.Id, parameter.Name, parameter.FullName, valueViewModel, string.Empty);
                 
                 TableViewModel.Add(function);
             }

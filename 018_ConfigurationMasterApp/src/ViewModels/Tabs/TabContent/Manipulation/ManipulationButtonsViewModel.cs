@@ -35,9 +35,9 @@ namespace ConfigurationMaster.App.ViewModels.Tabs.TabContent.Manipulation
 
         private readonly Dictionary<ManipulationButtonType, string> _buttonTitles = new Dictionary<ManipulationButtonType, string>()
         {
-            { ManipulationButtonType.Down, Manipulation.Down },
-            { ManipulationButtonType.Up, Manipulation.Up },
-            { ManipulationButtonType.Stop, Manipulation.Stop },
+            { ManipulationButtonType.Down, Localization.Manipulation.Down },
+            { ManipulationButtonType.Up, Localization.Manipulation.Up },
+            { ManipulationButtonType.Stop, Localization.Manipulation.Stop },
             { ManipulationButtonType.ResetAccidents, Calibration.ResetAccidents },
         };
 

@@ -517,7 +517,7 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
             : new WriteParameterMessageModel(uid, Guid.Empty, ElementType.None, valueModelBase);
 
         return new WriteParametersMessageModel(DeviceContext.GetDeviceId(), [writeParameterMessageModel],
-            GetMessageId());
+            GetMessageId(), writeToDevice: true);
     }
 
     private async void SendValveControlDecimalValue(decimal parameterValue)
@@ -617,7 +617,7 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
         };
 
         var message = new WriteParametersMessageModel(DeviceContext.GetDeviceId(), writeParameters,
-            MessageExtensions.GetNewMessageId());
+            MessageExtensions.GetNewMessageId(), writeToDevice: true);
 
         await _communicationService.SendMessage(message, messageModelBase =>
         {

@@ -9,7 +9,6 @@ using Avalonia.Media;
 using ConfigurationMaster.App.Constants;
 using ConfigurationMaster.App.Extensions;
 using ConfigurationMaster.Model.Communication.Values;
-using ConfigurationMaster.Model.Station.Managments;
 using ReactiveUI;
 using System;
 

@@ -10,7 +10,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using ConfigurationMaster.App.Services.IoRegistry;
 using ConfigurationMaster.App.ViewModels.Tabs.TabContent.DeviceConnection;
 using ConfigurationMaster.Model;
 
