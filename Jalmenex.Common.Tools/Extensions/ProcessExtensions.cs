@@ -9,7 +9,7 @@ namespace Jalmenex.Common.Tools.Extensions
 {
     /// <summary>
     /// Starts, finds and brings forward a program given by the path of its executable. The process
-    /// is found by the file name without extension.
+    /// is found by the file name without ".exe".
     /// </summary>
     public static class ProcessExtensions
     {
@@ -38,7 +38,13 @@ namespace Jalmenex.Common.Tools.Extensions
 
         private static Process GetProcess(string executablePath)
         {
-            var processName = Path.GetFileNameWithoutExtension(executablePath);
+            // Only ".exe" is dropped: a name such as "ConfigurationMaster.App" keeps its dot.
+            var processName = Path.GetFileName(executablePath);
+            if (processName.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+            {
+                processName = processName[..^4];
+            }
+
             return Process.GetProcesses().FirstOrDefault(p => p.ProcessName.Equals(processName));
         }
 

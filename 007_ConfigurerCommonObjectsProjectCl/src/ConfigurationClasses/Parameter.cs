@@ -50,6 +50,9 @@ namespace Configurer.CommonObjects.ConfigurationClasses
         public AccessRights AccessRights { get; private set; }
 
         [DataMember]
+        public ElementDesiredView DesiredView { get; set; }
+
+        [DataMember]
         public IParametersCommunication CommunicationParameters { get; private set; }
 
         [DataMember]

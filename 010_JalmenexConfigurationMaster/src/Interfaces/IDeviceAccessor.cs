@@ -4,7 +4,6 @@
  */
 using Configurer.CommonObjects.CommunicationClasses;
 using Configurer.CommonObjects.ConfigurationClasses;
-using Configurer.CommonObjects.Factories;
 using Configurer.CommonObjects.ProjectClasses;
 using System;
 using System.Collections.Generic;

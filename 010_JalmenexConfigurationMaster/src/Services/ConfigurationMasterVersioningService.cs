@@ -68,7 +68,7 @@ namespace Jalmenex.ConfigurationMaster.Services
             {
                 versionFolder = deviceConfigDirs.First();
                 return _fileSystem.Directory.GetFiles(Path.Combine(parentDirectory, versionFolder))
-                    .FirstOrDefault(f => _fileSystem.Path.GetFileNameWithoutExtension(f).ToLower().StartsWith(device.DeviceName.ToLower()));
+                    .Order(StringComparer.Ordinal).FirstOrDefault(f => _fileSystem.Path.GetFileNameWithoutExtension(f).ToLower().StartsWith(device.DeviceName.ToLower()));
             }
 
             if (string.IsNullOrEmpty(versionFolder))
@@ -77,9 +77,10 @@ namespace Jalmenex.ConfigurationMaster.Services
             }
 
             // File names are compared by prefix, ignoring case: device ABC matches abc_config.json
-            // as well as ABCD.json.
+            // as well as ABCD.json. They are taken in ordinal order, so ABC.json comes before ABC_loc.json
+            // whatever order the file system lists them in.
             return _fileSystem.Directory.GetFiles(Path.Combine(parentDirectory, versionFolder))
-                .FirstOrDefault(f => _fileSystem.Path.GetFileNameWithoutExtension(f).ToLower().StartsWith(device.DeviceName.ToLower()));
+                .Order(StringComparer.Ordinal).FirstOrDefault(f => _fileSystem.Path.GetFileNameWithoutExtension(f).ToLower().StartsWith(device.DeviceName.ToLower()));
         }
 
         public bool IsConfigurationMasterSupported(Device device)
@@ -166,7 +167,7 @@ namespace Jalmenex.ConfigurationMaster.Services
 
             // Если не найдено значение для директории, то выбираем JalmenexConfigurations
             if (string.IsNullOrEmpty(bottomLevelPath) &&
-                string.Equals(device.DeviceCommunication.ProtocolName, Resources.FileConfigurationProtocolName, StringComparison.CurrentCultureIgnoreCase))
+                string.Equals(device.DeviceCommunication.ProtocolName, FenleLix.Brand.Properties.Resources.FileConfigurationProtocolName, StringComparison.CurrentCultureIgnoreCase))
             {
                 return _deviceCommunicationTypeConfigDirs[typeof(DeviceJalmenexCommunication)];
             }

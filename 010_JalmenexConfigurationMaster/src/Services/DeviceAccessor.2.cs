@@ -113,9 +113,9 @@ namespace Jalmenex.ConfigurationMaster.Services
 
         private Device GetEmptyDevice()
         {
-            // Builds a placeholder with an empty catalogue, no services and empty names.
+            // Builds a placeholder with an empty catalogue, no services, no images and empty names.
             return new Device(ParameterCatalogue.Empty,
-              new DeviceOfflineCommunication(new Dictionary<string, IDeviceService>(), new System.Drawing.Bitmap(string.Empty), new System.Drawing.Bitmap(string.Empty), "", ""),
+              new DeviceOfflineCommunication(new Dictionary<string, IDeviceService>(), null, null, "", ""),
               string.Empty);
         }
     }

@@ -34,6 +34,7 @@ namespace Jalmenex.ConfigurationMaster.Extensions.Json
             jsonObject.Add(nameof(deviceStatusMessageDto.DeviceName),           deviceStatusMessageDto.DeviceName);
             // The status is sent as an int, so the receiver must use the same numbering.
             jsonObject.Add(nameof(deviceStatusMessageDto.DeviceStatus),         (int)deviceStatusMessageDto.DeviceStatus);
+            jsonObject.Add(nameof(deviceStatusMessageDto.StatusCheckDate),      deviceStatusMessageDto.StatusCheckDate);
             // A null ErrorMessage is written as JSON null.
             jsonObject.Add(nameof(deviceStatusMessageDto.ErrorMessage),         deviceStatusMessageDto.ErrorMessage);
             jsonObject.Add(nameof(deviceStatusMessageDto.PeriodicalParameters), parameters);

@@ -40,7 +40,7 @@ namespace Jalmenex.ConfigurationMaster.Extensions.Json
             return new JsonObject()
             {
                 {"Description",valueResult.Description},
-                {"ErrorText",valueResult.Description},
+                {"ErrorText",valueResult.ErrorText},
                 {"IsError", valueResult.IsError},
                 {"ParameterId", valueResult.ParameterId },
                 {"ParameterName", valueResult.ParameterName }

@@ -15,11 +15,11 @@ namespace Jalmenex.ConfigurationMaster.Messages.ValueMessage
         /// <summary>
         /// Конструктор 
         /// </summary>
-        /// <param name="value">Выбранное значение типа DateTime</param>
-        public DateTimeValueMessageDto(DateTime value)
+        /// <param name="typedValue">Выбранное значение типа DateTime</param>
+        public DateTimeValueMessageDto(DateTime typedValue)
         {
             // Value is kept as given, including its DateTime Kind.
-            TypedValue = value;
+            TypedValue = typedValue;
         }
     }
 }

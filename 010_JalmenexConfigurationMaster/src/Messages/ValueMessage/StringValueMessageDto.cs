@@ -13,11 +13,11 @@ namespace Jalmenex.ConfigurationMaster.Messages.ValueMessage
         /// <summary>
         /// Конструктор 
         /// </summary>
-        /// <param name="value">Выбранное значение типа String</param>
-        public StringValueMessageDto(string value)
+        /// <param name="typedValue">Выбранное значение типа String</param>
+        public StringValueMessageDto(string typedValue)
         {
-            // Value may be null or empty; it is not trimmed.
-            TypedValue = value;
+            // The value may be null or empty; it is not trimmed.
+            TypedValue = typedValue;
         }
     }
 }

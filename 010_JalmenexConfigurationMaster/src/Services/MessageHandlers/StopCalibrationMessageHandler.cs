@@ -72,7 +72,7 @@ namespace Jalmenex.ConfigurationMaster.Services.MessageHandlers
                                     MessageExtensions.GetNextMessageId(),
                                     requestId,
                                     isError: true,
-                                    errorDetails: e.Message);
+                                    errorMessage: e.Message);
 
             _onError(this, new ConfigurationMasterErrorEventArgs(Errors.Error, e.Message));
 

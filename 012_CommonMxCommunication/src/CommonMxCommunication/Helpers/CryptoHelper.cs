@@ -14,6 +14,9 @@ namespace CommonMxCommunication.Helpers
     {
         private static readonly byte[] DefaultHash = { 0x01, 0x23, 0x45, 0x67, 0x89, 0xAB, 0xCD, 0xEF };
 
+        // The password hash reads code page 1251, which .NET offers only once this provider is registered.
+        static CryptoHelper() => Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+
         /// <summary>
         /// Шифрование
         /// </summary>

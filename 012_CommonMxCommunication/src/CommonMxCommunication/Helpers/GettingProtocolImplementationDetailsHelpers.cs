@@ -54,7 +54,7 @@ namespace CommonMxCommunication.Helpers
                     return 0L;
 
                 case ValueTypes.FixPointFloat:
-                    return new CalibrationUtilityTool.CommonObject.ValueTypes.FixPoint(0L, ((Converters.FixPointConverter) converter).PointPosition);
+                    return new Configurer.CommonObjects.ValueTypes.FixPoint(0L, ((Converters.FixPointConverter) converter).PointPosition);
 
                 case ValueTypes.Unsigned:
                 case ValueTypes.Stream:

@@ -68,7 +68,7 @@ namespace Jalmenex.GraphicsUtility.Messages.AddParametersMessage.Protocols.Jalme
             var element = parameter.Value as EnumValue;
             // Keyed by each entry's Value, not its position; duplicate values would make
             // ToDictionary throw. A non-enum value gives an empty map.
-            return element?.ElementPossibleValues?.ToDictionary(x => x.Value, x => x.Title) ??
+            return element?.ElementPossibleValues?.ToDictionary(x => (long)x.Value, x => x.Title) ??
                    new Dictionary<long, string>();
         }
 

@@ -8,6 +8,7 @@
 using System;
 using System.Collections.Generic;
 using Configurer.CommonObjects.ConfigurationClasses;
+using Configurer.CommonObjects.Options;
 using Jalmenex.Common.Tools.Logging;
 using Jalmenex.ConfigurationMaster.Extensions.Json;
 using Jalmenex.ConfigurationMaster.Interfaces;
@@ -76,10 +77,9 @@ namespace Jalmenex.ConfigurationMaster.Services.MessageResolvers.Out
             {
                 try
                 {
-                    // Passing false marks the parameter as not coming from a file configuration
-                    // protocol, unlike the configure device message, which checks the protocol
-                    // name.
-                    ParameterMessageDto parameterMessageDto = _parameterService.GetParameterMessage(parameter, false);
+                    // Parameters of a file configuration protocol carry an AdditionalIdOption; its
+                    // id is their uid here as in the configure device message.
+                    ParameterMessageDto parameterMessageDto = _parameterService.GetParameterMessage(parameter, parameter.Options.OfType<AdditionalIdOption>().Any());
                     parametersDto.Add(parameterMessageDto);
                 }
                 catch (Exception ex)

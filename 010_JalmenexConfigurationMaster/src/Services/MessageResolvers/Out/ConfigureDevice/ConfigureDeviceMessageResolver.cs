@@ -91,7 +91,7 @@ namespace Jalmenex.ConfigurationMaster.Services.MessageResolvers.Out.ConfigureDe
                     // True when the device's protocol name equals the file configuration protocol
                     // name, ignoring case under the current culture. This tells the parameter
                     // service whether values come from a file configuration.
-                    bool isFileConfigurationParameter = string.Equals(device.DeviceCommunication.ProtocolName, Resources.FileConfigurationProtocolName, StringComparison.CurrentCultureIgnoreCase);
+                    bool isFileConfigurationParameter = string.Equals(device.DeviceCommunication.ProtocolName, FenleLix.Brand.Properties.Resources.FileConfigurationProtocolName, StringComparison.CurrentCultureIgnoreCase);
                     ParameterMessageDto parameterMessageDto = _parameterService.GetParameterMessage(parameter, isFileConfigurationParameter);
                     parametersDto.Add(parameterMessageDto);
                 }

@@ -41,7 +41,7 @@ namespace Jalmenex.GraphicsUtility.Messages.AddParametersMessage.Protocols.Modbu
             var enumValue = parameter.Value as EnumValue;
 
             return enumValue?.ElementPossibleValues
-                       .ToDictionary(x => x.Value, x => x.Title)
+                       .ToDictionary(x => (long)x.Value, x => x.Title)
                    ?? new Dictionary<long, string>();
         }
 
