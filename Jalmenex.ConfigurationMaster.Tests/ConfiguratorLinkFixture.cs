@@ -31,18 +31,20 @@ public class ConfiguratorLinkCollection : ICollectionFixture<ConfiguratorLinkFix
 /// service, Start() on both. The app's executable is not found here, so nothing is launched; the
 /// tests play the app's and the chart's ends.
 /// </summary>
-public class ConfiguratorLinkFixture
+public class ConfiguratorLinkFixture : IDisposable
 {
     public const string AppChannel = "fenleLixConfigurationMaster";
     public const string ChartChannel = "fenleLix";
 
+    private readonly DirectoryInfo _runDir = Directory.CreateTempSubdirectory("configurator-link");
+
     public ConfiguratorLinkFixture()
     {
         // On Linux a pipe is a socket file in the temp folder: a folder of its own makes the
-        // channel names unique to this test run.
+        // channel names unique to this test run (and holds the program-data folders below).
         if (!OperatingSystem.IsWindows())
         {
-            Environment.SetEnvironmentVariable("TMPDIR", Directory.CreateTempSubdirectory("pipes").FullName);
+            Environment.SetEnvironmentVariable("TMPDIR", _runDir.FullName);
         }
 
         var namedPipeMessagingService = new NamedPipeMessagingService();
@@ -51,7 +53,7 @@ public class ConfiguratorLinkFixture
             namedPipeMessagingService,
             (_, _) => Started.Writer.TryWrite(true),
             (_, _) => Closed.Writer.TryWrite(true),
-            (_, e) => Errors.Add(e.ErrorText + " " + e.ErrorDescription),
+            (_, _) => { },
             Chart);
         Chart.Start();
         Master.Start();
@@ -65,7 +67,7 @@ public class ConfiguratorLinkFixture
 
     public Channel<bool> Closed { get; } = Channel.CreateUnbounded<bool>();
 
-    public List<string> Errors { get; } = new();
+    public void Dispose() => _runDir.Delete(true);
 
     /// <summary>
     /// A program-data folder of this run that holds a wizard file for the device name.

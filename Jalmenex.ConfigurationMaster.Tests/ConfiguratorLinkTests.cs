@@ -17,8 +17,11 @@ namespace Jalmenex.ConfigurationMaster.Tests;
 [Collection(ConfiguratorLinkCollection.Name)]
 public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
 {
-    private const int WriteParametersType = 2, CloseApplicationType = 3, WriteParametersResultType = 4,
-        DeviceDataType = 5, BaseResponseType = 6, PositionType = 13;
+    // MessageType values on the app's channel; ChartParametersType is 003's Parameters message.
+    private const int ConfigureDeviceType = 0, OpenChartType = 1, WriteParametersType = 2, CloseApplicationType = 3,
+        WriteParametersResultType = 4, DeviceDataType = 5, BaseResponseType = 6, StartCalibrationType = 7,
+        StopCalibrationType = 9, StartManipulationType = 10, StopManipulationType = 12, PositionType = 13,
+        ChartParametersType = 6;
 
     [Fact]
     public async Task C1_the_app_gets_the_device_and_its_wizard_file_when_it_connects()
@@ -71,13 +74,13 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
         var (device, communication) = CreateDevice("C4DEV", (1001, ElementType.Float, 1f), (1321216, ElementType.Unsigned, 60UL));
         await using var app = await OpenAppAsync(device);
 
-        var start = WriteRequest(7, device, 1001, 3f);
+        var start = WriteRequest(StartCalibrationType, device, 1001, 3f);
         await app.Session.SendAsync(start);
         Assert.False((await ReplyTo(app, start, WriteParametersResultType))["IsError"]!.GetValue<bool>());
         Assert.Equal(3f, communication.DeviceValues["1001"]);
         await app.Session.ReceiveAsync(m => IsDeviceDataWith(m, "1321216"));
 
-        var stop = WriteRequest(9, device, 1001, 4f);
+        var stop = WriteRequest(StopCalibrationType, device, 1001, 4f);
         await app.Session.SendAsync(stop);
         Assert.False((await ReplyTo(app, stop, WriteParametersResultType))["IsError"]!.GetValue<bool>());
         await app.Session.ReceiveAsync(m => m["MessageType"]!.GetValue<int>() == DeviceDataType && !IsDeviceDataWith(m, "1321216"));
@@ -89,12 +92,12 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
         var (device, _) = CreateDevice("C5DEV", (1001, ElementType.Float, 1f), (1404416, ElementType.Unsigned, 40UL));
         await using var app = await OpenAppAsync(device);
 
-        var start = Request(10);
+        var start = Request(StartManipulationType);
         await app.Session.SendAsync(start);
         Assert.False((await ReplyTo(app, start, BaseResponseType))["IsError"]!.GetValue<bool>());
         await app.Session.ReceiveAsync(m => IsDeviceDataWith(m, "1404416"));
 
-        var stop = Request(12);
+        var stop = Request(StopManipulationType);
         await app.Session.SendAsync(stop);
         Assert.False((await ReplyTo(app, stop, BaseResponseType))["IsError"]!.GetValue<bool>());
         await app.Session.ReceiveAsync(m => m["MessageType"]!.GetValue<int>() == DeviceDataType && !IsDeviceDataWith(m, "1404416"));
@@ -107,14 +110,14 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
         var charted = device.AllDeviceParameters[1];
         await using var app = await OpenAppAsync(device);
 
-        var request = Request(1);
+        var request = Request(OpenChartType);
         request["ParameterIds"] = new JsonArray(JsonValue.Create(charted.Id));
         await app.Session.SendAsync(request);
         Assert.False((await ReplyTo(app, request, BaseResponseType))["IsError"]!.GetValue<bool>());
 
         // The chart program is not running: the parameters wait until it connects.
         await using var chart = await ConnectChartAsync();
-        var message = await chart.ReceiveAsync(m => m["ConfigurerMessageType"]!.GetValue<int>() == 6);
+        var message = await chart.ReceiveAsync(m => m["ConfigurerMessageType"]!.GetValue<int>() == ChartParametersType);
         Assert.Equal(device.Id, message["DeviceMessage"]!["Id"]!.GetValue<Guid>());
         Assert.Equal(charted.Id, message["ParameterMessages"]!.AsArray().Single()!["Id"]!.GetValue<Guid>());
     }
@@ -193,7 +196,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
         var session = await PipeEnd.ConnectAsync(AppChannel);
         try
         {
-            var configureDevice = await session.ReceiveAsync(0);
+            var configureDevice = await session.ReceiveAsync(ConfigureDeviceType);
             // 010 reports the app started, then marks it connected.
             await Within(fixture.Started.Reader.ReadAsync().AsTask());
             await Within(Task.Run(async () =>
