@@ -26,6 +26,8 @@ public class WizardRoot
     {
         Localization = new Localization(localizationFile, "ru");
         TitlePage = new TitlePage(jsonRoot!.TitlePage);
+        // A repeated configuration replaces the blocks of the previous one.
+        Blocks.Clear();
         Blocks.AddRange(jsonRoot.BlocksDictionary.Select(b => new Block(this, b.Key, b.Value)));
         LoadDeviceConfiguration(deviceConfiguration!);
     }
@@ -48,8 +50,6 @@ public class WizardRoot
             if (attribute != null)
             {
                 var enumvalues = ((Model.Communication.Values.EnumValueModel)attribute.AttributeValueModel).PossibleValues;
-                // Duplicate keys throw, so loading the same configuration twice into one root
-                // fails.
                 foreach (var ev in enumvalues)
                     parameter.EnumValues.Add(ev.Key, ev.Value);
             }
@@ -85,8 +85,10 @@ public class WizardRoot
         if (context.TreeNum != null && step.Tree.Any())
             step.SetSelectedStep(context.TreeNum);
 
+        // The visible groups are picked from all of the step's own groups, so a hidden group can
+        // show again.
         if (context.GroupsVision != null)
-            step.Groups = step.Groups.Where(g => context.GroupsVision.Contains(g.Name)).ToList();
+            step.Groups = step.Parameters.Where(p => p.Step == step && p.Group != null).Select(p => p.Group!).DistinctBy(g => g.Name).Where(g => context.GroupsVision.Contains(g.Name)).ToList();
 
         return context;
     }

@@ -60,8 +60,7 @@ public static class ServiceCollectionExtensions
 
     /// <summary>
     /// Each interface gets several implementations, so consumers resolve them as IEnumerable and
-    /// pick one per value type. The view-model list registers DecimalViewModelValueWriter twice and
-    /// has no long writer, unlike the model list.
+    /// pick one per value type.
     /// </summary>
     private static void AddValueWriters(this IServiceCollection serviceCollection)
     {
@@ -75,7 +74,7 @@ public static class ServiceCollectionExtensions
         serviceCollection.AddSingleton<IViewModelValueWriter, StringViewModelValueWriter>();
         serviceCollection.AddSingleton<IViewModelValueWriter, DecimalViewModelValueWriter>();
         serviceCollection.AddSingleton<IViewModelValueWriter, UlongViewModelValueWriter>();
-        serviceCollection.AddSingleton<IViewModelValueWriter, DecimalViewModelValueWriter>();
+        serviceCollection.AddSingleton<IViewModelValueWriter, LongViewModeValueWriter>();
     }
 
     /// <summary>
@@ -107,6 +106,10 @@ public static class ServiceCollectionExtensions
         services.AddSingleton<ITabContentFactory, CalibrationTabContentFactory>();
         services.AddSingleton<ITabContentFactory, TotalTabContentFactory>();
         services.AddSingleton<ITabContentFactory, MellelixConnectionTabContentFactory>();
+        services.AddSingleton<ITabContentFactory, KxyValidationTabContentFactory>();
+        services.AddSingleton<ITabContentFactory, KxyConnectionTabContentFactory>();
+        // One result shared by the KXY1-M02 validation tab (writes it) and connection tab (reads it).
+        services.AddSingleton<ViewModels.Tabs.TabContent.KxyValidation.Model.KxyFunctionResult>();
         services.AddSingleton<ITabContentFactory, DefaultTabContentFactory>();
     }
 

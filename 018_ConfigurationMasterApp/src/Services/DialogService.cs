@@ -20,7 +20,7 @@ public class DialogService : IDialogService
         var options = new FilePickerSaveOptions
         {
             Title = title,
-            DefaultExtension = "*.csv",
+            DefaultExtension = "csv",
             SuggestedFileName = fileName,
         };
         // The first choice is the spreadsheet (csv); the second is the picture (png).

@@ -127,7 +127,7 @@ namespace ConfigurationMaster.App.TemplatedControls
             }
             catch (Exception ex)
             {
-                ex.LogException(nameof(OnClosing), _className);
+                ex.LogException(_className, nameof(OnClosing));
             }
         }
     }

@@ -338,6 +338,7 @@ public class MainWindowViewModel : WindowViewModelBase
         {
             // Finish2 without a next block falls through to closing.
             case FinishType.Finish2 when nextBlock is not null:
+                _activeBlock = nextBlock;
                 SetActiveBlock(nextBlock);
                 break;
             case FinishType.Finish3:
@@ -522,6 +523,8 @@ public class MainWindowViewModel : WindowViewModelBase
             // path, not only the extension.
             var parametersFilePath = _configurationFilePath.Replace(".json", "") + "_loc.json";
             _wizardRoot.Load(configureDeviceMessageModel, jsonRoot, parametersFilePath);
+            // A repeated configuration replaces the handler instead of adding it again.
+            _wizardRoot.OnParameterChanged -= OnParameterChanged;
             _wizardRoot.OnParameterChanged += OnParameterChanged;
             ErrorMessageViewModel.Hide();
             IsError = false;
@@ -722,6 +725,8 @@ public class MainWindowViewModel : WindowViewModelBase
 
         Tabs.Clear();
         _tabContentViewModels.Clear();
+        // The new tabs' calibration events get subscribed on the next tab selection.
+        _isCalibrationSigned = false;
         foreach (var step in steps)
         {
             var captureStep = step;
@@ -917,8 +922,8 @@ public class MainWindowViewModel : WindowViewModelBase
     
     private void OnTabSelected(object sender, TabEventArgsBase tabSelectedEventArgs)
     {
-        // Subscriptions to calibration events happen once, on the first tab selection after tab
-        // contents exist.
+        // Subscriptions to calibration events happen once per set of tabs, on the first tab
+        // selection after tab contents exist.
         if (!_isCalibrationSigned)
         {
             var calibrationTab = _tabContentViewModels.FirstOrDefault(tc => tc.Value.GetType() == typeof(CalibrationTabContentViewModel));
@@ -993,7 +998,7 @@ public class MainWindowViewModel : WindowViewModelBase
         catch (Exception ex)
         {
             var message = nameof(ConfigurerPosition);
-            ex.LogException(message, ClassName);
+            ex.LogException(ClassName, message);
         }
     }
 
@@ -1012,7 +1017,7 @@ public class MainWindowViewModel : WindowViewModelBase
         }
         catch (Exception ex)
         {
-            ex.LogException(nameof(ConfigurerClosed), ClassName);
+            ex.LogException(ClassName, nameof(ConfigurerClosed));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Avalonia;
 using Avalonia.Interactivity;
 using Avalonia.Threading;
 using ConfigurationMaster.App.TemplatedControls;
@@ -22,12 +23,13 @@ public partial class MainWindow : AppWindowBase<MainWindowViewModel>
             {
                 Dispatcher.UIThread.InvokeAsync(() =>
                 {
-                    // Briefly setting Topmost lifts the window above others before activation, and
-                    // clearing it afterwards keeps it from staying on top.
+                    // The window moves to the configurator's point. Briefly setting Topmost lifts it
+                    // above others before activation, and clearing it afterwards keeps it from
+                    // staying on top.
+                    Position = new PixelPoint((int)context.Input.X, (int)context.Input.Y);
                     Topmost = true;
                     Activate();
                     Topmost = false;
-                    Close();
                 });
                 // Output is set at once, without waiting for the queued UI work, so the requesting
                 // side does not block.

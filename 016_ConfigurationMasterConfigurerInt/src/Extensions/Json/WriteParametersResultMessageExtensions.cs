@@ -67,7 +67,7 @@ public static class WriteParametersResultMessageExtensions
         return new WriteParameterValueResultMessageDto(
             parameterId,
             parameterName,
-            errorMessage,
-            description);
+            description,
+            errorMessage);
     }
 }

@@ -42,8 +42,9 @@ namespace ConfigurationMaster.App.Services.LocalizationService
 			Localization.Calibration.Culture = cultureInfo;
 			Localization.Manipulation.Culture = cultureInfo;
 
-			// Only the calling thread's formatting culture changes; other threads keep theirs.
+			// The formatting culture of this thread and of every thread that sets none (the pipe's).
 			Thread.CurrentThread.CurrentCulture = cultureInfo;
+			CultureInfo.DefaultThreadCurrentCulture = cultureInfo;
 		}
 	}
 }

@@ -30,11 +30,11 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
         /// Keeps the last value that passed validation. Empty, lone-minus or invalid text leaves it
         /// unchanged, so GetValue never returns a half-typed value.
         /// </summary>
-        private ulong _lastValidValue;
+        private decimal _lastValidValue;
         /// <summary>
         /// Current value
         /// </summary>
-        private ulong _currentValue;
+        private decimal _currentValue;
         /// <summary>
         /// Unit of measure
         /// </summary>
@@ -46,12 +46,12 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
         /// <summary>
         /// Original value
         /// </summary>
-        private readonly ulong _origValue;
+        private readonly decimal _origValue;
         /// <summary>
         /// Holds the value before the last accepted change, which Revert restores. Only one step
         /// back is kept.
         /// </summary>
-        private ulong _prevValue;
+        private decimal _prevValue;
         private bool _isReverting;
         private string _error;
         /// <summary>
@@ -160,7 +160,7 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
         /// <param name="minValue">Min value</param>
         /// <param name="maxValue">Max value</param>
         /// <param name="uom">Unit of measure</param>
-        public IntegerInputViewModel(bool isEditable, ulong currentValue, ulong minValue, ulong maxValue,
+        public IntegerInputViewModel(bool isEditable, decimal currentValue, decimal minValue, decimal maxValue,
             string uom) : base(isEditable)
         {
             _isInitialChange = true;
@@ -188,7 +188,7 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
         /// Last valid value
         /// </summary>
         /// <returns></returns>
-        public ulong GetValue() => GetLastValidValue();
+        public decimal GetValue() => GetLastValidValue();
         #endregion
         #region Internal methods
 
@@ -196,7 +196,7 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
         /// Last valid value
         /// </summary>
         /// <returns></returns>
-        internal ulong GetLastValidValue() => _lastValidValue;
+        internal decimal GetLastValidValue() => _lastValidValue;
 
         /// <summary>
         /// Explicit parser
@@ -204,9 +204,9 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
         /// <param name="src"></param>
         /// <param name="value"></param>
         /// <returns></returns>
-        private bool TryParse(string src, out ulong value)
+        private bool TryParse(string src, out decimal value)
         {
-            return ulong.TryParse(src, out value);
+            return decimal.TryParse(src, NumberStyles.Integer, CultureInfo.CurrentCulture, out value);
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
                 return $"{Localization.Error.CannotExtractNumberFromString} {source}";
             }
 
-            // Limits are decimals, so the ulong value is widened before comparison. For example,
+            // Values and limits are decimals, which hold both the long and the ulong range. For example,
             // with a range of 1..100, the text "150" yields the max-value error.
             if (value < _min)
             {
@@ -312,7 +312,7 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
         /// </summary>
         /// <param name="oldValue">Old value</param>
         /// <param name="newValue">New value</param>
-        private void RaiseChangeEvent(ulong oldValue, ulong newValue)
+        private void RaiseChangeEvent(decimal oldValue, decimal newValue)
         {
             string oldValueStr = oldValue.ToString(CultureInfo.InvariantCulture);
             string newValueStr = newValue.ToString(CultureInfo.InvariantCulture);
@@ -342,7 +342,7 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
         /// Set value
         /// </summary>
         /// <param name="value"></param>
-        public void SetValue(ulong value) => SetInput(value.ToString(CultureInfo.InvariantCulture));
+        public void SetValue(decimal value) => SetInput(value.ToString(CultureInfo.InvariantCulture));
         #endregion
     }
 }

@@ -36,7 +36,7 @@ internal class LongValueFromViewModelConverter : ValueFromViewModelConverterBase
 			return;
 		}
 
-		ulong val = integerViewModel.GetValue();
+		decimal val = integerViewModel.GetValue();
 		LongValueModel? longValueModel = destModel as LongValueModel;
 		if (longValueModel is not null)
 		{

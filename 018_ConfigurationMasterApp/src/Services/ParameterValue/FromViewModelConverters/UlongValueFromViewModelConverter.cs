@@ -21,7 +21,7 @@ internal class UlongValueFromViewModelConverter : ValueFromViewModelConverterBas
 			return new UlongValueModel(0);
 		}
 
-		return new UlongValueModel(integerViewModel.GetValue());
+		return new UlongValueModel((ulong)integerViewModel.GetValue());
 	}
 
 	/// <summary>
@@ -36,7 +36,7 @@ internal class UlongValueFromViewModelConverter : ValueFromViewModelConverterBas
 			return;
 		}
 
-		ulong val = integerViewModel.GetValue();
+		decimal val = integerViewModel.GetValue();
 		LongValueModel? longValueModel = destModel as LongValueModel;
 		if (longValueModel is not null)
 		{

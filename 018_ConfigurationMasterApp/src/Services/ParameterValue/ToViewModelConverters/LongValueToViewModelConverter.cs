@@ -28,7 +28,7 @@ internal class LongValueToViewModelConverter : ValueToViewModelConverterBase, IV
 		AttributeMessageModel? uomAttr,
 		EventHandler<ValueChangedEventArgs> valueChanged)
 	{
-		ulong value = (ulong)(((valueModel as LongValueModel)?.GetDecimal()) ?? 0);
+		long value = (long)(((valueModel as LongValueModel)?.GetDecimal()) ?? 0);
 		// A missing minimum attribute means no lower limit beyond the long range itself.
 		long min = (long)(minValAttr?.AttributeValueModel.AsNumberValue()
 			?.GetDecimal() ?? long.MinValue);
@@ -38,7 +38,7 @@ internal class LongValueToViewModelConverter : ValueToViewModelConverterBase, IV
 		// With no unit attribute the field shows an empty unit text.
 		string uom = uomAttr?.AttributeValueModel.GetString() ?? string.Empty;
 		IntegerInputViewModel viewModel =
-			new IntegerInputViewModel(isEditable: true, value, (ulong)min, (ulong)max, uom);
+			new IntegerInputViewModel(isEditable: true, value, min, max, uom);
 		viewModel.ValueChanged += valueChanged;
 		return viewModel;
 	}

@@ -72,8 +72,8 @@ public class TotalTabContentViewModel : TabContentViewModelBase
     
     internal override List<ParameterExportModel> GetParametersForExport()
     {
-        // The label is the step name, " - ", then NameWithGroup, e.g. "Setup - Speed"; a null
-        // value exports as an empty string.
-        return ParametersList.Select(p => new ParameterExportModel(null, p.Step.Name + " - " + p.NameWithGroup, p.Value ?? string.Empty)).ToList();
+        // The label is NameWithGroup, as the tab shows it, e.g. "Setup - Speed"; a null value
+        // exports as an empty string.
+        return ParametersList.Select(p => new ParameterExportModel(null, p.NameWithGroup, p.Value ?? string.Empty)).ToList();
     }
 }

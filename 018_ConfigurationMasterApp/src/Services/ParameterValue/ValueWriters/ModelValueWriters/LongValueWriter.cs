@@ -23,12 +23,11 @@ internal class LongValueWriter : ValueWriterBase, IModelValueWriter
             return;
         }
 
-        ulong value = longViewModel.GetValue();
+        decimal value = longViewModel.GetValue();
 
         if (destModel is LongValueModel longValueModel)
         {
-            // Going through decimal keeps the full ulong range for the setter.
-            longValueModel.SetValue((decimal)value);
+            longValueModel.SetValue(value);
         }
     }
 }

@@ -23,11 +23,11 @@ internal class UlongValueWriter : ValueWriterBase, IModelValueWriter
             return;
         }
 
-        ulong value = uLongViewModel.GetValue();
+        decimal value = uLongViewModel.GetValue();
 
         if (destModel is UlongValueModel ulongValueModel)
         {
-            ulongValueModel.SetValue((decimal)value);
+            ulongValueModel.SetValue(value);
         }
     }
 }

@@ -26,7 +26,6 @@ internal class LongViewModeValueWriter : ViewModelValueWriterBase, IViewModelVal
             return;
         }
 
-        // The cast to ulong wraps negative values, so -1 shows as 18446744073709551615.
-        longViewModel.SetValue((ulong)value.TypedValue);
+        longViewModel.SetValue(value.TypedValue);
     }
 }

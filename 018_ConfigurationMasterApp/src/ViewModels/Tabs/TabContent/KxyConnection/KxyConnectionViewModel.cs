@@ -47,6 +47,8 @@ public class KxyConnectionViewModel : TabContentViewModelBase
                 KxyFunctionResult functionResult) : base(tabId, tabName, TabContentType.KxyConnection, deviceContext)
         {
                 _functionResult = functionResult;
+                // Lays out what the validation tab last published.
+                TabShowed += (_, _) => Update();
         }
 
         public void Update()

@@ -54,6 +54,8 @@ public class KxyValidationViewModel : TabContentViewModelBase
         {
                 _wizardRoot = wizardRoot;
                 _functionResult = functionResult;
+                // Runs on each showing, so the result reflects the answers given up to then.
+                TabShowed += (_, _) => Update();
         }
 
         public void Update()

@@ -226,7 +226,7 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
         }
         catch (Exception e)
         {
-            e.LogException(nameof(OnManipulationButtonPressed), ClassName);
+            e.LogException(ClassName, nameof(OnManipulationButtonPressed));
         }
     }
 
@@ -475,7 +475,7 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
         }
         catch (Exception e)
         {
-            e.LogException(nameof(ResetAccidents), ClassName);
+            e.LogException(ClassName, nameof(ResetAccidents));
         }
         finally
         {
@@ -548,7 +548,7 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
         }
         catch (Exception e)
         {
-            e.LogException(nameof(SendValveControlDecimalValue), ClassName);
+            e.LogException(ClassName, nameof(SendValveControlDecimalValue));
         }
     }
 
@@ -575,7 +575,7 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
         }
         catch (Exception e)
         {
-            e.LogException(nameof(SendValveControlEnumParameter), ClassName);
+            e.LogException(ClassName, nameof(SendValveControlEnumParameter));
         }
     }
 
