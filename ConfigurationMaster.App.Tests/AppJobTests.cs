@@ -172,13 +172,15 @@ public class AppJobTests
         await WaitUntil(() => !configurator.Window.IsVisible);
     }
 
-    [AvaloniaFact]
-    public async Task A10_ExportsSummaryAsCsv()
+    [AvaloniaTheory]
+    [InlineData(0, "Общие")]
+    [InlineData(3, "Итог")]
+    public async Task A10_ExportsTabAsCsv(int tab, string tabName)
     {
         var configurator = await StartAsync();
         await configurator.SelectMode("block_setup");
-        configurator.ViewModel.Tabs.SetSelectedTab(3);
-        await WaitUntil(() => configurator.SelectedTab == "Итог");
+        configurator.ViewModel.Tabs.SetSelectedTab(tab);
+        await WaitUntil(() => configurator.ViewModel.CurrentTabContent.TabName == tabName);
 
         var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
         await ServiceInjector.GetService<IParametersExportService>()!

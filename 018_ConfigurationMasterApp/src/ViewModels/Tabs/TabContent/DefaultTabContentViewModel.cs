@@ -14,6 +14,7 @@ using ConfigurationMaster.App.Extensions;
 using ConfigurationMaster.App.Models.EventArgs;
 using ConfigurationMaster.App.Models.EventArgs.Tab;
 using ConfigurationMaster.App.Services;
+using ConfigurationMaster.App.Models;
 using ConfigurationMaster.App.Services.ParameterValue;
 using ConfigurationMaster.App.ViewModels.ParameterList;
 using ConfigurationMaster.Model;
@@ -134,6 +135,11 @@ internal class DefaultTabContentViewModel : TabContentViewModelBase
     internal override List<ParameterViewModel> GetChangedParameters()
     {
         return LeftList.GetChangedParameters().Union(RightList.GetChangedParameters()).ToList();
+    }
+
+    internal override List<ParameterExportModel> GetParametersForExport()
+    {
+        return Parameters.Select(p => new ParameterExportModel(null, p.NameWithGroup, p.Value ?? string.Empty)).ToList();
     }
     
     
