@@ -5,6 +5,7 @@ using ConfigurationMaster.App.ViewModels.Tabs.TabContent.KxyValidation;
 using ConfigurationMaster.App.ViewModels.Tabs.TabContent.KxyValidation.Model;
 using ConfigurationMaster.App.ViewModels.Tabs.TabContent.MellelixConnection;
 using Xunit;
+using static ConfigurationMaster.App.Tests.SampleConfigurator;
 
 namespace ConfigurationMaster.App.Tests;
 
@@ -31,8 +32,8 @@ public class ConnectionRulesTests
         "BRIDATRA DI8 AI4 DO6 AO2", "ПРМ-24.1 DI1 AI0 DO0 AO0", "ПРМ-24.2 DI0 AI1 DO0 AO0")]
     public void MellelixTerminalsAndWiringWarnings(string version, int equipment, Type function, params string[] expected)
     {
-        var file = SampleDevice.Wizard($"MELLELIX360/BRIDATRA-24.01/{version}/BRIDATRA-24.01.json");
-        var root = SampleDevice.LoadWizard("BRIDATRA-24.01", file, new Dictionary<int, int> { [2003] = equipment });
+        var file = WizardFile($"MELLELIX360/BRIDATRA-24.01/{version}/BRIDATRA-24.01.json");
+        var root = LoadWizard("BRIDATRA-24.01", file, new Dictionary<int, int> { [2003] = equipment });
 
         var logic = MellelixConnectionLogicResolver.Create(root, file);
         logic.Execute();
@@ -70,7 +71,7 @@ public class ConnectionRulesTests
     {
         var values = answers.Split(',', StringSplitOptions.RemoveEmptyEntries)
             .ToDictionary(a => int.Parse(a.Split('=')[0]), a => int.Parse(a.Split('=')[1]));
-        var root = SampleDevice.LoadWizard("KXY1-M02", SampleDevice.Wizard("KXY/KXY1-M02/1.0.0/KXY1-M02.json"), values);
+        var root = LoadWizard("KXY1-M02", WizardFile("KXY/KXY1-M02/1.0.0/KXY1-M02.json"), values);
         var result = new KxyFunctionResult();
         var validation = new KxyValidationViewModel(Guid.NewGuid(), "Проверка", new DeviceContext(), root, result);
         var connection = new KxyConnectionViewModel(Guid.NewGuid(), "Подключение", new DeviceContext(), result);

@@ -10,6 +10,7 @@ using ConfigurationMaster.App.ViewModels.Tabs.TabContent.KxyConnection;
 using ConfigurationMaster.App.ViewModels.Tabs.TabContent.KxyValidation;
 using ConfigurationMaster.App.ViewModels.Tabs.TabContent.MellelixConnection;
 using Xunit;
+using static ConfigurationMaster.App.Tests.SampleConfigurator;
 
 namespace ConfigurationMaster.App.Tests;
 
@@ -24,8 +25,10 @@ public class ConnectionTabsTests
     [InlineData("1.3.2")]
     public async Task A15_MellelixTabShowsTerminalsWithWiringWarnings(string version)
     {
-        var (window, viewModel) = await SampleDevice.StartWizard("BRIDATRA-24.01",
-            SampleDevice.Wizard($"MELLELIX360/BRIDATRA-24.01/{version}/BRIDATRA-24.01.json"), "block_setup");
+        var configurator = await StartAsync(wizard: WizardFile($"MELLELIX360/BRIDATRA-24.01/{version}/BRIDATRA-24.01.json"),
+            device: "BRIDATRA-24.01");
+        await configurator.SelectMode("block_setup");
+        var (window, viewModel) = (configurator.Window, configurator.ViewModel);
 
         var tab = await StepTo<MellelixConnectionTabContentViewModel>(viewModel);
 
@@ -34,7 +37,7 @@ public class ConnectionTabsTests
         var prm = Assert.Single(tab.ConnectedDevices, d => d.DeviceName.EndsWith("ПРМ-24.1"));
         Assert.Contains("подключается к ПРМ-2", prm.DeviceConnectionWarning);
         // The view shows the extra modules with their warnings.
-        await SampleDevice.WaitUntil(() => window.GetVisualDescendants().OfType<DeviceConnectionsControl>().Count() > 1);
+        await WaitUntil(() => window.GetVisualDescendants().OfType<DeviceConnectionsControl>().Count() > 1);
         Assert.Contains(window.GetVisualDescendants().OfType<TextBlock>(),
             t => t.Name == "WarningDescription" && t.Text == prm.DeviceConnectionWarning && t.IsEffectivelyVisible);
         await AssertCsv(tab, "DI1;Дискретный вход: функция 1", prm.DeviceConnectionWarning);
@@ -43,20 +46,21 @@ public class ConnectionTabsTests
     [AvaloniaFact]
     public async Task A16_KxyValidationAndConnectionTabs()
     {
-        var (window, viewModel) = await SampleDevice.StartWizard("KXY1-M02",
-            SampleDevice.Wizard("KXY/KXY1-M02/1.0.0/KXY1-M02.json"), "block_setup");
+        var configurator = await StartAsync(wizard: WizardFile("KXY/KXY1-M02/1.0.0/KXY1-M02.json"), device: "KXY1-M02");
+        await configurator.SelectMode("block_setup");
+        var (window, viewModel) = (configurator.Window, configurator.ViewModel);
 
         var validation = await StepTo<KxyValidationViewModel>(viewModel);
         Assert.True(validation.IsValid);
         Assert.Equal(["Конфигурация корректна"], validation.ConfigurationErrors);
-        await SampleDevice.WaitUntil(() => window.GetVisualDescendants().OfType<KxyValidationTabControl>()
+        await WaitUntil(() => window.GetVisualDescendants().OfType<KxyValidationTabControl>()
             .SelectMany(v => v.GetVisualDescendants().OfType<TextBlock>()).Any(t => t.Text == "Конфигурация корректна"));
 
         var connection = await StepTo<KxyConnectionViewModel>(viewModel);
         Assert.Equal("Компрессор 1: авария", connection.MainConnection!.Ports.First(p => p.Port == "DI1").Text);
         Assert.True(connection.IsPrmVisible);
         Assert.Equal("Кнопка ПУСК", connection.PrmConnection!.Ports.First(p => p.Port == "DI4").Text);
-        await SampleDevice.WaitUntil(() => window.GetVisualDescendants().OfType<DeviceConnectionsControl>().Count() == 2);
+        await WaitUntil(() => window.GetVisualDescendants().OfType<DeviceConnectionsControl>().Count() == 2);
         await AssertCsv(connection, "DI1;Компрессор 1: авария", "DI4;Кнопка ПУСК");
     }
 
@@ -65,7 +69,7 @@ public class ConnectionTabsTests
         for (var i = 0; i < 10 && viewModel.CurrentTabContent is not T; i++)
         {
             viewModel.Tabs.SelectNextTab();
-            await SampleDevice.WaitUntil(() => true);
+            await WaitUntil(() => true);
         }
 
         return Assert.IsAssignableFrom<T>(viewModel.CurrentTabContent);

@@ -6,11 +6,16 @@ using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
+using ConfigurationMaster.App.Extensions;
 using ConfigurationMaster.App.Models.Enum;
 using ConfigurationMaster.App.ViewModels;
 using ConfigurationMaster.App.ViewModels.Tabs;
 using ConfigurationMaster.App.ViewModels.TitlePage;
 using ConfigurationMaster.App.Views;
+using ConfigurationMaster.ConfigurerIntegration.Services.MessageResolvers.In;
+using ConfigurationMaster.Model;
+using ConfigurationMaster.Model.Communication;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 // The app's services are reached through one static injector, so the app runs one test at a time.
@@ -19,10 +24,10 @@ using Xunit;
 namespace ConfigurationMaster.App.Tests;
 
 /// <summary>
-/// Plays the configurator's end of the channel for the sample device SAMPLE-01: starts the app as the
-/// configurator starts it, sends ConfigureDevice with the sample wizard and the device's parameters,
-/// keeps the device's values, answers every request as the configurator does and records what the
-/// app sends.
+/// Plays the configurator's end of the channel for a device description (the sample device SAMPLE-01
+/// unless another is named): starts the app as the configurator starts it, sends ConfigureDevice with
+/// a wizard and the device's parameters, keeps the device's values, answers every request as the
+/// configurator does and records what the app sends.
 /// </summary>
 internal sealed class SampleConfigurator
 {
@@ -34,6 +39,7 @@ internal sealed class SampleConfigurator
     private static readonly string[] ManipulationUids = ["2321408", "1404160", "1404416", "1321472", "1396992", "1321728"];
 
     private readonly NamedPipeServerStream _pipe;
+    private readonly string _device;
     private readonly SemaphoreSlim _sendLock = new(1, 1);
     private readonly JsonArray _parameters;
     private readonly Dictionary<string, Guid> _ids = [];
@@ -41,30 +47,55 @@ internal sealed class SampleConfigurator
     private readonly HashSet<string> _periodical = [];
     private readonly List<JsonNode> _received = [];
 
-    public static string SampleDir => Path.Combine(AppContext.BaseDirectory, "TestData", "SAMPLE-01");
+    public static string SampleDir => WizardFile("Samples/SAMPLE-01/1.0.0");
     public static string Wizard => Path.Combine(SampleDir, "SAMPLE-01.json");
+
+    /// <summary>
+    /// A file of the checkout's wizard configurations, by its path below JalmenexConfigurations.
+    /// </summary>
+    public static string WizardFile(string relativePath) =>
+        Path.Combine(AppContext.BaseDirectory, "TestData", "JalmenexConfigurations", relativePath);
 
     public Guid DeviceId { get; } = Guid.NewGuid();
     public Window Window { get; }
     public MainWindowViewModel ViewModel => (MainWindowViewModel)Window.DataContext!;
 
-    private SampleConfigurator(NamedPipeServerStream pipe, Window window)
+    /// <summary>
+    /// The device as its description (TestData/Devices) gives it; values of the given UIDs are replaced.
+    /// </summary>
+    private SampleConfigurator(string device, IDictionary<int, int>? values = null,
+        NamedPipeServerStream? pipe = null, Window? window = null)
     {
-        _pipe = pipe;
-        Window = window;
-        _parameters = JsonNode.Parse(File.ReadAllText(Path.Combine(SampleDir, "SAMPLE-01.device.json")))!["Parameters"]!.AsArray();
+        _pipe = pipe!;
+        Window = window!;
+        _device = device;
+        var description = Path.Combine(AppContext.BaseDirectory, "TestData", "Devices", device + ".json");
+        _parameters = JsonNode.Parse(File.ReadAllText(description))!["Parameters"]!.AsArray();
         foreach (var parameter in _parameters)
         {
             var uid = parameter!["Uid"]!.ToString();
             _ids[uid] = Guid.NewGuid();
-            _values[uid] = parameter["Value"]!.DeepClone();
+            _values[uid] = values != null && values.TryGetValue(int.Parse(uid), out var value)
+                ? value
+                : parameter["Value"]!.DeepClone();
         }
     }
 
     /// <summary>
     /// Starts the app with the culture as its first argument and sends it the configuration.
     /// </summary>
-    public static async Task<SampleConfigurator> StartAsync(string culture = "ru", string? wizard = null)
+    public static async Task<SampleConfigurator> StartAsync(string culture = "ru", string? wizard = null,
+        string device = "SAMPLE-01")
+    {
+        var configurator = await ConnectAsync(culture, device);
+        await configurator.SendConfiguration(wizard ?? Wizard);
+        return configurator;
+    }
+
+    /// <summary>
+    /// Starts the app with the culture as its first argument and waits until it connects to the channel.
+    /// </summary>
+    public static async Task<SampleConfigurator> ConnectAsync(string culture = "ru", string device = "SAMPLE-01")
     {
         var pipe = new NamedPipeServerStream(Channel, PipeDirection.InOut,
             NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
@@ -77,24 +108,40 @@ internal sealed class SampleConfigurator
         var connected = pipe.WaitForConnectionAsync();
         await WaitUntil(() => connected.IsCompleted);
 
-        var configurator = new SampleConfigurator(pipe, window);
+        var configurator = new SampleConfigurator(device, pipe: pipe, window: window);
         _ = Task.Run(configurator.AnswerRequests);
-        await configurator.SendConfiguration(wizard ?? Wizard);
         return configurator;
     }
 
-    public Task SendConfiguration(string wizard) => Send(new JsonObject
+    /// <summary>
+    /// The wizard as the app loads it from a ConfigureDevice message.
+    /// </summary>
+    public static WizardRoot LoadWizard(string device, string wizardFile, IDictionary<int, int>? values = null)
+    {
+        var services = new ServiceCollection();
+        services.AddServices();
+        var message = new SampleConfigurator(device, values).ConfigureDevice(wizardFile).ToJsonString();
+        var model = (ConfigureDeviceMessageModel)services.BuildServiceProvider().GetServices<IInMessageResolver>()
+            .First(r => r.IsDataSatisfied(message)).GetMessage(message);
+        var root = new WizardRoot();
+        root.Load(model, new JsonParser.JsonParser(wizardFile).Parse(), wizardFile.Replace(".json", "") + "_loc.json");
+        return root;
+    }
+
+    public Task SendConfiguration(string wizard) => Send(ConfigureDevice(wizard));
+
+    private JsonObject ConfigureDevice(string wizard) => new()
     {
         ["MessageType"] = 0,
         ["MessageId"] = Guid.NewGuid(),
         ["DeviceId"] = DeviceId,
-        ["DeviceName"] = "SAMPLE-01",
+        ["DeviceName"] = _device,
         ["UserDeviceName"] = "Стенд 1",
         ["DeviceNumber"] = "3",
         ["DeviceAddress"] = "17",
         ["ConfigurationFilePath"] = wizard,
         ["Parameters"] = new JsonArray(_parameters.Select(p => (JsonNode)ParameterMessage(p!)).ToArray()),
-    });
+    };
 
     /// <summary>
     /// DeviceData as the configurator polls it: the status and the periodical parameters, which are
@@ -114,7 +161,7 @@ internal sealed class SampleConfigurator
             ["MessageType"] = 5,
             ["MessageId"] = Guid.NewGuid(),
             ["DeviceId"] = DeviceId,
-            ["DeviceName"] = "SAMPLE-01",
+            ["DeviceName"] = _device,
             ["DeviceStatus"] = status,
             ["ErrorMessage"] = null,
             ["PeriodicalParameters"] = new JsonArray(periodical),
@@ -292,7 +339,7 @@ internal sealed class SampleConfigurator
                 await Send(new JsonObject
                 {
                     ["MessageType"] = 4, ["MessageId"] = Guid.NewGuid(), ["RequestId"] = requestId, ["IsError"] = false,
-                    ["ErrorMessage"] = string.Empty, ["DeviceId"] = DeviceId, ["DeviceName"] = "SAMPLE-01",
+                    ["ErrorMessage"] = string.Empty, ["DeviceId"] = DeviceId, ["DeviceName"] = _device,
                     ["WriteValueResults"] = results,
                 });
             }
