@@ -56,15 +56,15 @@ namespace ConfigurationMaster.JsonParser
         public static string GetCleanJson(string text)
         {
             StringBuilder cleanJsonText = new();
-            // Splitting on Environment.NewLine means text with a different line ending is kept as
-            // one line, so a single "//" would drop the rest of the file.
-            foreach (var line in text.Split(Environment.NewLine))
+            // Splitting on both CRLF and LF means each source line is handled separately whatever
+            // line ending the text uses.
+            foreach (var line in text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None))
             {
                 if (line.TrimStart().StartsWith("//"))
                     continue;
 
                 var cleanLine = line;
-                int index = line.IndexOf("//", StringComparison.Ordinal);
+                int index = IndexOfComment(line);
                 if (index != -1)
                     cleanLine = line.Substring(0, index);
 
@@ -72,6 +72,23 @@ namespace ConfigurationMaster.JsonParser
             }
 
             return cleanJsonText.ToString();
+        }
+
+        private static int IndexOfComment(string line)
+        {
+            bool inString = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (inString)
+                {
+                    if (c == '\\') i++;
+                    else if (c == '"') inString = false;
+                }
+                else if (c == '"') inString = true;
+                else if (c == '/' && i + 1 < line.Length && line[i + 1] == '/') return i;
+            }
+            return -1;
         }
 
         /// <summary>
