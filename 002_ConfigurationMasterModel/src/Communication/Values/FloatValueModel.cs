@@ -3,7 +3,7 @@ using System.Globalization;
 namespace ConfigurationMaster.Model.Communication.Values;
 
 /// <summary>
-/// Float value; text input is parsed with invariant culture but displayed in the current culture.
+/// Float value; text input is parsed and displayed with invariant culture.
 /// </summary>
 public class FloatValueModel : ValueModelBase, INumberValue
 {
@@ -26,7 +26,7 @@ public class FloatValueModel : ValueModelBase, INumberValue
 
     public override void SetValue(string value) => TypedValue = float.Parse(value, CultureInfo.InvariantCulture);
 
-    public override string GetString() => TypedValue.ToString(CultureInfo.CurrentCulture);
+    public override string GetString() => TypedValue.ToString(CultureInfo.InvariantCulture);
 
     /// <summary>
     /// Compares with Equals, so NaN equals NaN and is not a change.
