@@ -159,17 +159,30 @@ namespace Jalmenex.GraphicsUtility.Messages.Services
         /// The name is compared exactly and is case-sensitive, without the ".exe" extension.
         /// </summary>
         private static Process GetChartProcess()
-            => Process.GetProcesses().FirstOrDefault(p => p.ProcessName.Equals(_processName));
+        {
+            Process[] processes = Process.GetProcesses();
+            Process chartProcess = processes.FirstOrDefault(p => p.ProcessName.Equals(_processName));
+            foreach (Process p in processes)
+            {
+                if (p != chartProcess)
+                {
+                    p.Dispose();
+                }
+            }
+
+            return chartProcess;
+        }
 
         private static bool IsChartExeExist() => IsFileExist(GetChartExecutableFilePath());
 
 
         private void Execute(string fileName)
         {
+            Process process = null;
             try
             {
                 // Reuses a running chart instead of starting a second one.
-                Process process = GetChartProcess();
+                process = GetChartProcess();
                 if (process == null)
                 {
                     process = new Process();
@@ -187,6 +200,10 @@ namespace Jalmenex.GraphicsUtility.Messages.Services
             catch (Exception ex)
             {
                 JalmenexLogging.LogErrorException(_className, nameof(Execute), fileName, ex);
+            }
+            finally
+            {
+                process?.Dispose();
             }
         }
 
@@ -231,7 +248,7 @@ namespace Jalmenex.GraphicsUtility.Messages.Services
             Console.WriteLine("Client connected.");
             JalmenexLogging.LogInfoMessage(_className, nameof(ClientConnected), $"Client connected to named pipe server {_channelName}", culture);
             _clientConnected = true;
-            foreach (GraphicsCommunicationModelBase message in _initialMessages)
+            foreach (GraphicsCommunicationModelBase message in _initialMessages.ToList())
             {
                 await SendMessage(message);
             }
