@@ -8,6 +8,7 @@
  * SemaphoreRelease.
  */
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Net;
@@ -23,8 +24,8 @@ namespace CommunicationManager
         /// Count of one, so ReleaseConnection and DiscardCorruptedConnection run one at a time.
         /// </summary>
         private static readonly Semaphore SemaphoreRelease = new Semaphore(1, 1);
-        private static readonly IDictionary<string, Connection> ConnectionsInUse = new Dictionary<string, Connection>();
-        private static readonly IDictionary<string, Connection> AvailableOpenConnections = new Dictionary<string, Connection>();
+        private static readonly IDictionary<string, Connection> ConnectionsInUse = new ConcurrentDictionary<string, Connection>();
+        private static readonly IDictionary<string, Connection> AvailableOpenConnections = new ConcurrentDictionary<string, Connection>();
 
         /// <summary>
         /// Milliseconds to wait for a TCP connect: 150 when the user setting is empty, and
@@ -65,6 +66,7 @@ namespace CommunicationManager
                         // A disconnected client is reported with the address as the message; by
                         // then the connection has already left the available set and is not added
                         // to the in-use set.
+                        connection.Release();
                         throw new InvalidOperationException(address.ToString());
                     }
 
@@ -104,6 +106,7 @@ namespace CommunicationManager
 
                 if (connectTask.IsCompleted == false || connectTask.IsFaulted)
                 {
+                    client.Close();
                     throw new TimeoutException();
                 }
 
