@@ -80,7 +80,8 @@ namespace CommunicationManager
                 // Find connection in connections in use
                 ConnectionsInUse.TryGetValue($"{address}{port}", out connection);
                 // A connection that is already in use is handed to a second caller too, once
-                // Activate has waited for the first holder's Release or for 15 seconds.
+                // Activate has waited for the first holder's Release; after 15 seconds Activate
+                // throws a TimeoutException instead.
                 if (connection != null)
                 {
                     // Activate connection

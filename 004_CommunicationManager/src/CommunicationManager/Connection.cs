@@ -38,12 +38,19 @@ namespace CommunicationManager
         {
             try
             {
-                // WaitOne returns false after 15 seconds instead of throwing, and the timer is
-                // stopped in both cases; Corrupted is raised only when the wait or Stop throws.
-                Semaphore.WaitOne(TimeSpan.FromSeconds(15));
+                // WaitOne returns false after 15 seconds; the caller then gets a TimeoutException
+                // and does not hold the connection. Corrupted is raised only when the wait or Stop throws.
+                if (!Semaphore.WaitOne(TimeSpan.FromSeconds(15)))
+                {
+                    throw new TimeoutException("Timed out waiting for connection " + Name);
+                }
 
                 //Stop close timer
                 CloseConnectionTimer.Stop();
+            }
+            catch (TimeoutException)
+            {
+                throw;
             }
             catch(Exception)
             {
