@@ -23,8 +23,11 @@ namespace Libraries.Tests
             await connection.WriteDataAsync(new byte[] { 1, 2, 3 });
             var request = new byte[3];
             await server.ReadExactlyAsync(request);
-            await server.WriteAsync(new byte[] { 9, 8 });
-            var answer = await connection.ReadDataAsync(2);
+            var reading = connection.ReadDataAsync(2);
+            await server.WriteAsync(new byte[] { 9 });
+            await Task.Delay(100);
+            await server.WriteAsync(new byte[] { 8 });
+            var answer = await reading;
             CommunicationPool.ReleaseConnection(connection);
 
             Assert.Equal(new byte[] { 1, 2, 3 }, request);

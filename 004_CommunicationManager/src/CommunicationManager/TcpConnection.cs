@@ -1,7 +1,8 @@
 /*
  * Pooled TCP connection keyed by the IP text plus the port. Its idle timer closes the TcpClient
- * after 1500 ms unused and raises Closed. Reads and writes race the stream operation against a
- * delay of the stream's ReadTimeout. They never throw but write exceptions to the console, and
+ * after 1500 ms unused and raises Closed. Writes and counted reads race the stream operation against
+ * a delay of WriteTimeout or ReadTimeout; the parameterless read uses the stream's ReadTimeout.
+ * They never throw but write exceptions to the console, and
  * reads return a one-byte array whenever the read did not finish in time or failed.
  */
 using System;
@@ -43,6 +44,7 @@ namespace CommunicationManager
             try
             {
                 CloseConnectionTimer.Elapsed -= OnCloseConnectionTimerElapsed;
+                CloseConnectionTimer.Stop();
                 Transport.Close();
             }
             finally
@@ -62,10 +64,9 @@ namespace CommunicationManager
                     var count = message.Length;
                     var offset = 0;
                     var writeTask = stream.WriteAsync(message, offset, count);
-                    // The delay uses the stream's ReadTimeout; with the default infinite value,
-                    // Task.Delay(-1) never completes, so the write is simply awaited. When the
-                    // delay wins, the method returns without reporting anything.
-                    var timeoutTask = Task.Delay(stream.ReadTimeout);
+                    // The delay uses the configured WriteTimeout. When the delay wins, the method
+                    // returns without reporting anything.
+                    var timeoutTask = Task.Delay(WriteTimeout);
 
                     if (await Task.WhenAny(writeTask, timeoutTask) == writeTask)
                         await writeTask;
@@ -124,16 +125,22 @@ namespace CommunicationManager
                     var trueCount = count > 0 ? count : Transport.Available;
                     var buffer = new byte[trueCount];
                     var offset = 0;
-                    var readTask = stream.ReadAsync(buffer, offset, trueCount);
-                    var timeoutTask = Task.Delay(stream.ReadTimeout);
+                    var read = 0;
+                    var timeoutTask = Task.Delay(ReadTimeout);
 
-                    if (await Task.WhenAny(readTask, timeoutTask) == readTask)
+                    while (read < trueCount)
                     {
-                        await readTask;
-                        return buffer;
+                        var readTask = stream.ReadAsync(buffer, offset + read, trueCount - read);
+                        if (await Task.WhenAny(readTask, timeoutTask) != readTask)
+                            return new byte[1];
+
+                        var received = await readTask;
+                        if (received == 0)
+                            return new byte[1];
+                        read += received;
                     }
 
-                    return new byte[1];
+                    return buffer;
                 }
                 return new byte[1];
             }
