@@ -26,7 +26,15 @@ public class ConcurrentSerialPort : IDisposable
     public void Open()
     {
         _sync.WaitOne();
-        SerialPort.Open();
+        try
+        {
+            SerialPort.Open();
+        }
+        catch
+        {
+            _sync.Release();
+            throw;
+        }
     }
 
     public void Close()
@@ -37,6 +45,10 @@ public class ConcurrentSerialPort : IDisposable
 
     public void Dispose()
     {
+        if (SerialPort.IsOpen)
+        {
+            Close();
+        }
         SerialPort.Close();
         SerialPort.Dispose();
         _sync.Dispose();
