@@ -52,15 +52,21 @@ namespace Windows.ReplicationUtility.ApplicationLayer
                 {
                     // Only the first matching entity is used, because the method returns inside
                     // the loop.
-                    foreach (var mo in searcher.Get())
+                    using (var results = searcher.Get())
                     {
-                        var portDescription =
-                            string.Format(
-                                "{0}\r\n   {1} {2}\r\n   {3} {4}\r\n   {5} {6}",
-                                Properties.Resources.SelectedPort, Properties.Resources.Name, portName,
-                                Properties.Resources.Description, mo["Description"], Properties.Resources.Status,
-                                mo["Status"]);
-                        return portDescription;
+                        foreach (var mo in results)
+                        {
+                            using (mo)
+                            {
+                                var portDescription =
+                                    string.Format(
+                                        "{0}\r\n   {1} {2}\r\n   {3} {4}\r\n   {5} {6}",
+                                        Properties.Resources.SelectedPort, Properties.Resources.Name, portName,
+                                        Properties.Resources.Description, mo["Description"], Properties.Resources.Status,
+                                        mo["Status"]);
+                                return portDescription;
+                            }
+                        }
                     }
                 }
             }
