@@ -44,11 +44,13 @@ namespace Windows.ReplicationUtility.DomainLayer
                     throw new InvalidOperationException();
                 }
 
-                var resourceReader = new ResourceReader(stream);
-                // Entry keys are turned into strings so lookups can use the plain resource name.
-                this._resourceDictionary = resourceReader.GetDictionaryEntries()
-                    .ToDictionary(
-                        key => key.Key.ToString(), element => element.Value);
+                using (var resourceReader = new ResourceReader(stream))
+                {
+                    // Entry keys are turned into strings so lookups can use the plain resource name.
+                    this._resourceDictionary = resourceReader.GetDictionaryEntries()
+                        .ToDictionary(
+                            key => key.Key.ToString(), element => element.Value);
+                }
             }
 
             object value;
