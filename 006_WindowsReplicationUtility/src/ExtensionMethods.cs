@@ -57,7 +57,10 @@ namespace Windows.ReplicationUtility
             timer = new Timer(
                 _ =>
                 {
-                    timer.Dispose();
+                    if (timer != null)
+                    {
+                        timer.Dispose();
+                    }
                     
                     // Skips disposal when the timer fires before Register below has returned.
                     if (registration != default(CancellationTokenRegistration))
