@@ -120,7 +120,7 @@ namespace Windows.ReplicationUtility.InfrastructureLayer.Adapters {
                     mainViewModel.ProgressVisibled = false;
                     mainViewModel.FinishButtonEnabled = true;
                     _cancellationTokenSource.Dispose();
-                }, _cancellationTokenSource.Token, TaskContinuationOptions.None, taskSheduler);
+                }, CancellationToken.None, TaskContinuationOptions.None, taskSheduler);
             });
             // Registration only queues the action, so the base call runs before any writing has
             // happened.
