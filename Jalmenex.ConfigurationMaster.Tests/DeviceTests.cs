@@ -40,6 +40,22 @@ public class DeviceTests
     }
 
     [Fact]
+    public async Task WriteParameters_leaves_out_a_changed_read_only_parameter()
+    {
+        var serial = new Parameter("Serial", ElementType.String, "S1", new TestParameterCommunication(3), AccessRights.Read);
+        var root = new ParameterCatalogue("Root");
+        root.Parameters.Add(serial);
+        root.Parameters.Add(_name);
+        var device = new Device(root, _communication, "DEV1");
+        serial.Value = "S2";
+        _name.Value = "new";
+
+        await device.WriteParameters();
+
+        Assert.Equal(new[] { _name }, _communication.Written);
+    }
+
+    [Fact]
     public async Task WriteParameters_refuses_a_changed_invalid_value_and_writes_nothing()
     {
         _name.Value = "new";

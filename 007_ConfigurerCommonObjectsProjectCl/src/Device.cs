@@ -402,7 +402,7 @@ namespace Configurer.CommonObjects.ProjectClasses
                 {
                     // This filter lets through any edited parameter whose AccessRights is not
                     // Read, None included.
-                    dpResult = await Retry.Do(() => DeviceCommunication.WriteParameters(parametersToWrite.Where(par => par.CommunicationParameters != null && par.IsChanged && (par.AccessRights != AccessRights.Read || (par.AccessRights == AccessRights.Read && par.AccessRights != AccessRights.None)))), TimeSpan.FromSeconds(1), NumberOfRetries); // записываем изменяемые параметры
+                    dpResult = await Retry.Do(() => DeviceCommunication.WriteParameters(parametersToWrite.Where(par => par.CommunicationParameters != null && par.IsChanged && (par.AccessRights != AccessRights.Read || (par.AccessRights == AccessRights.Read && par.AccessRights == AccessRights.None)))), TimeSpan.FromSeconds(1), NumberOfRetries); // записываем изменяемые параметры
 
                     foreach (var updatedParameter in dpResult.UpdatedParameters)
                     {
