@@ -228,6 +228,7 @@ namespace MxCommunicationTcp
             // once.
             IsPingExpired = false;
 
+            using (PingTimer)
             using (var pingSender = new Ping())
             {
                 while (!IsPingExpired)
@@ -255,8 +256,10 @@ namespace MxCommunicationTcp
         /// </summary>
         private void OnTimedEvent(Object source, ElapsedEventArgs e)
         {
-            PingTimer.Stop();
-            IsPingExpired = true;
+            var timer = (System.Timers.Timer)source;
+            timer.Stop();
+            if (timer == PingTimer)
+                IsPingExpired = true;
         }
 
         public override async Task<ReadWriteResult> UpdateParameters(IEnumerable<Parameter> parameters)
