@@ -81,7 +81,7 @@ namespace Calibration.Configuration.CalibrationTree
 				if (Error.ToString().Split(' ').Length > 1)
 				{
 					return double.Parse(MinValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture) -
-						double.Parse(MinValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture) *
+						Math.Abs(double.Parse(MinValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture)) *
 						double.Parse(Error.ToString().Split(' ')[0].Replace(',', '.'), CultureInfo.InvariantCulture) / 100;
 				}
 
@@ -91,7 +91,7 @@ namespace Calibration.Configuration.CalibrationTree
 				buildrer.Remove(buildrer.Length - 1, 1);
 
 				return double.Parse(MinValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture) -
-					double.Parse(MinValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture) *
+					Math.Abs(double.Parse(MinValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture)) *
 					double.Parse(buildrer.ToString().Replace(',', '.'), CultureInfo.InvariantCulture) / 100;
 			}
 		}
@@ -114,7 +114,7 @@ namespace Calibration.Configuration.CalibrationTree
 				if (Error.ToString().Split(' ').Length > 1)
 				{
 					return double.Parse(MaxValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture) +
-						double.Parse(MaxValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture)*
+						Math.Abs(double.Parse(MaxValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture))*
 						double.Parse(Error.ToString().Split(' ')[0].Replace(',', '.'), CultureInfo.InvariantCulture) / 100;
 				}
 
@@ -122,7 +122,7 @@ namespace Calibration.Configuration.CalibrationTree
 				buildrer.Remove(buildrer.Length - 1, 1);
 
 				return double.Parse(MaxValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture) +
-					double.Parse(MaxValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture) *
+					Math.Abs(double.Parse(MaxValue.ToString().Replace(',', '.'), CultureInfo.InvariantCulture)) *
 					double.Parse(buildrer.ToString().Replace(',', '.'), CultureInfo.InvariantCulture) / 100;
 			}
 		}
