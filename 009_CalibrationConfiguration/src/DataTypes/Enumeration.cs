@@ -19,7 +19,7 @@ namespace Calibration.Configuration.DataTypes
         /// </summary>
         public Enumeration(BindingList<EnumValue> values)
         {
-            Values = new BindingList<EnumValue>((values));
+            Values = new BindingList<EnumValue>(values.ToList());
             DefaultValue = Values.FirstOrDefault();
         }
 
