@@ -35,6 +35,8 @@ namespace Calibration.Configuration.JsonConverters
         /// <returns>Экземпляр класса AccessRule.</returns>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+                return null;
             var temporaryJson = JObject.Load(reader);
             // Any "type" other than this exact string, or no "type" at all, yields null rather
             // than an error.
