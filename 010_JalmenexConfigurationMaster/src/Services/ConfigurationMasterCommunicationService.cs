@@ -88,7 +88,8 @@ namespace Jalmenex.ConfigurationMaster.Services
             try
             {
                 var deviceStatusModel = eventArgs.DeviceStatusModel;
-                await SendMessage(deviceStatusModel);
+                string message = _configurationMasterOutMessagingService.GetMessageToConfigurationMaster(deviceStatusModel);
+                await _namedPipeMessagingService.SendMessage(new MessageToChannel(_channelName, message));
                 Console.WriteLine($"Device status is {eventArgs.DeviceStatusModel.DeviceStatus}");
             }
             catch (Exception ex)
@@ -300,7 +301,7 @@ namespace Jalmenex.ConfigurationMaster.Services
             catch (Exception ex)
             {
                 JalmenexLogging.LogErrorException(_className, nameof(MessageReceived), "Message received but error", ex);
-                _onError.Invoke(this, new ConfigurationMasterErrorEventArgs(ex.Message, string.Empty));
+                _onError.Invoke(this, new ConfigurationMasterErrorEventArgs(Errors.Error, ex.Message));
                 return;
             }
         }
