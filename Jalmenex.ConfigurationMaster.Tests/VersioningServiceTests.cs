@@ -24,6 +24,7 @@ public class VersioningServiceTests
     [InlineData("2.1", "v2")]
     [InlineData("1.5", "v1")]
     [InlineData("0.5", null)]
+    [InlineData("2", null)]
     public void The_versions_file_chooses_the_folder(string deviceVersion, string expectedFolder)
     {
         var fileSystem = new MockFileSystem(new Dictionary<string, MockFileData>

@@ -122,17 +122,20 @@ namespace Jalmenex.ConfigurationMaster.Services
             var versions = new List<VersionEntry>();
             try
             {
-                // A FormatException while parsing leaves the list empty, so only an exact Versions
-                // match can succeed then.
+                // A FormatException or ArgumentException while parsing leaves the list empty, so
+                // only an exact Versions match can succeed then.
                 versions = versionsRoot.Versions.Where(e => e.VersionsList == null)
                 .OrderBy(e => new Version(e.Version)).ToList();
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is ArgumentException)
             {
                 // ignored
             }
 
-            var deviceVersion = new Version(device.DeviceCommunication.Version);
+            if (!Version.TryParse(device.DeviceCommunication.Version, out var deviceVersion))
+            {
+                return null;
+            }
             VersionEntry minVersionModel = null;
             foreach (var version in versions)
             {
@@ -212,7 +215,7 @@ namespace Jalmenex.ConfigurationMaster.Services
             // Drops lines that start with // after leading whitespace and cuts every other line at
             // its first //, keeping what comes before it.
             var clearJson = new StringBuilder();
-            var lines = text.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            var lines = text.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
             foreach (var line in lines)
             {
                 if (line.TrimStart().StartsWith(@"//")) continue;
