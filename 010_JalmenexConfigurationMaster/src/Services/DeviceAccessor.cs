@@ -53,7 +53,7 @@ namespace Jalmenex.ConfigurationMaster.Services
         private Device GetEmptyDevice()
         {
             var deviceOfflineService =
-                new DeviceOfflineCommunication(new Dictionary<string, IDeviceService>(), new Bitmap(""), new Bitmap(""), "", "");
+                new DeviceOfflineCommunication(new Dictionary<string, IDeviceService>(), new Bitmap(1, 1), new Bitmap(1, 1), "", "");
             var parameterCatalogue = ParameterCatalogue.Empty;
             return new Device(parameterCatalogue, deviceOfflineService, string.Empty);
         }
