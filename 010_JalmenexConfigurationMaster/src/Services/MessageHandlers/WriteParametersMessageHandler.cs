@@ -63,11 +63,13 @@ namespace Jalmenex.ConfigurationMaster.Services.MessageHandlers
                     await _sendMessageFunc.Invoke(writeParametersResult);
 
                     // Reached only when the write and the reply succeed; if either throws, the
-                    // catch below runs and polling is not restarted.
+                    // catch below runs and restarts polling.
                     _deviceStatusService.Start();
                 }
                 catch (Exception ex)
                 {
+                    _deviceStatusService.Start();
+
                     // Вывод в лог сообщения об ошибке
                     JalmenexLogging.LogErrorException(_type, methodName, string.Empty, ex);
 
