@@ -60,7 +60,7 @@ internal class ConfigurationFilePathResolver : IConfigurationFilePathResolver
 
     /// <summary>
     /// Walks protocol/&lt;any&gt;/&lt;device name&gt;/&lt;version&gt; and keeps the last version
-    /// folder of each match by ordinal path sort.
+    /// folder of each match by version number sort, then path sort.
     /// </summary>
     private static HashSet<string> GetDeviceConfigDirectories(string protocolConfigDir, Device device)
     {
@@ -81,7 +81,8 @@ internal class ConfigurationFilePathResolver : IConfigurationFilePathResolver
                 {
                     var lastDeviceDir =
                         Directory.GetDirectories(configDir)
-                            .OrderBy(dir => dir)
+                            .OrderBy(dir => Version.TryParse(Path.GetFileName(dir), out var version) ? version : null)
+                            .ThenBy(dir => dir)
                             .LastOrDefault() ?? string.Empty;
 
                     if (!string.IsNullOrWhiteSpace(lastDeviceDir))
