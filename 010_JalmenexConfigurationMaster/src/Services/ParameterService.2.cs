@@ -149,10 +149,12 @@ namespace Jalmenex.ConfigurationMaster.Services
             ReadWriteResult writeResult = await deviceAccessor.WriteAsync(changedParameters);
             var readWriteResult = writeResult.Status;
             var isError = false;
-            // Only the two discrepancy statuses count as an error; any other status is treated as
-            // success and its message is passed through.
+            // The discrepancy, write-error and interface-not-opened statuses count as an error; any
+            // other status is treated as success and its message is passed through.
             if (readWriteResult == ReadWriteStatus.DiscrepancyinotherParameters ||
-                readWriteResult == ReadWriteStatus.DiscrepancyInCurrentParameter)
+                readWriteResult == ReadWriteStatus.DiscrepancyInCurrentParameter ||
+                readWriteResult == ReadWriteStatus.ErrorWhileWriting ||
+                readWriteResult == ReadWriteStatus.InterfaceNotOpened)
             {
                 isError = true;
             }
