@@ -189,14 +189,14 @@ namespace CommonMxCommunication.Communications
                     JalmenexLogging.LogErrorException(type, nameof(WriteModbusParameters), parameter.Name, e, mxParameterCom.ToString());
                     // Except(successful) marks the current parameter and every parameter after it
                     // as failed.
-                    failed = failed.Concat(parametersList.Except(successful)).ToList();
+                    failed = failed.Concat(parametersList.Except(successful).Except(failed)).ToList();
                     message = Resources.ConfigurationProtocol_WriteParamsDisconnectError;
                     break;
                 }
                 catch (JalmenexIOException e)
                 {
                     JalmenexLogging.LogErrorException(type, nameof(WriteModbusParameters), parameter.Name, e, mxParameterCom.ToString());
-                    failed = failed.Concat(parametersList.Except(successful)).ToList();
+                    failed = failed.Concat(parametersList.Except(successful).Except(failed)).ToList();
                     message = Resources.ConfigurationProtocol_WriteParamsDisconnectError;
                     break;
                 }
