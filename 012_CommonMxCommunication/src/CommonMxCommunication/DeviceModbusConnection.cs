@@ -166,6 +166,10 @@ namespace CommonMxCommunication
                         calibrationTree = configurationManager.ReadConfiguration();
                     }
                 }
+                catch (CryptographicException)
+                {
+                    throw;
+                }
                 catch (Exception e)
                 {
                     JalmenexLogging.LogErrorException(type, method, Resources.ConfigurationProtocol_DeviceReadCalibrFile + "\n" + e.Message + "\n", e, e.Message);
