@@ -225,7 +225,7 @@ public class ArchiveDeviceStreamParser : IDisposable
         }
         else
         {
-            computerTime = ParseTime(cells[computerTimePosition]);
+            computerTime = computerTimePosition < cells.Length ? ParseTime(cells[computerTimePosition]) : null;
             var isParsed = computerTime.HasValue;
             // Example: 23:30:00 parses but exceeds MaxComputerTime of 23:00, so it is logged,
             // warned about and stored as null. Unparsable text is already null from ParseTime.
@@ -253,7 +253,7 @@ public class ArchiveDeviceStreamParser : IDisposable
         // that warning needs no notification.
         if (measurementTimePosition != -1)
         {
-            measurementTime = ParseTime(cells[measurementTimePosition]);
+            measurementTime = measurementTimePosition < cells.Length ? ParseTime(cells[measurementTimePosition]) : null;
 
             if (!measurementTime.HasValue)
             {
