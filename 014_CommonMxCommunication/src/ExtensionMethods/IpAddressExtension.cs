@@ -14,9 +14,9 @@ namespace CommonMxCommunication.ExtensionMethods
         public static string TrimLeadingZero(this string value)
         {
             var values = value.Split('.');
-            // Parts of length one stay as they are, but a longer all-zero part such as "000" trims
-            // to an empty string.
-            values = values.Select(s => s.Length == 1 ? s : s.TrimStart(new[] {'0'})).ToArray();
+            // Parts of length one stay as they are, and a longer all-zero part such as "000" trims
+            // to a single zero.
+            values = values.Select(s => s.Length <= 1 ? s : s.TrimStart(new[] {'0'}).PadLeft(1, '0')).ToArray();
             value = String.Join(@".", values);
             return value;
         }
