@@ -65,9 +65,9 @@ public class DeviceInfoContainerService : IDeviceInfoContainerService, IDeviceSe
             OrganizationEmail = (string)GetNodeValue(FindNodeByOid(infoNode, OrganizationEmailUid)),
             DeviceSeriesName = (string)GetNodeValue(FindNodeByOid(infoNode, SeriesNameUid)),
             DeviceName = (string)GetNodeValue(FindNodeByOid(infoNode,DeviceNameUid)),
-            EnterprisesCompanyNum = (ulong)GetNodeValue(FindNodeByOid(snmpNode, EnterpriseCompanyOIDUid)),
-            DeviceSeriesNum = (ulong)GetNodeValue(FindNodeByOid(snmpNode,SeriesOIDUid)),
-            DeviceTypeNum = (ulong)GetNodeValue(FindNodeByOid(snmpNode, DeviceOIDUid))
+            EnterprisesCompanyNum = (ulong?)GetNodeValue(FindNodeByOid(snmpNode, EnterpriseCompanyOIDUid)) ?? 0,
+            DeviceSeriesNum = (ulong?)GetNodeValue(FindNodeByOid(snmpNode,SeriesOIDUid)) ?? 0,
+            DeviceTypeNum = (ulong?)GetNodeValue(FindNodeByOid(snmpNode, DeviceOIDUid)) ?? 0
         };
     }
 
