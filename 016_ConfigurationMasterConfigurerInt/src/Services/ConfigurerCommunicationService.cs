@@ -90,6 +90,8 @@ namespace ConfigurationMaster.ConfigurerIntegration.Services
                 // Failures are logged, not rethrown; callers cannot tell a failed send from a
                 // successful one.
                 e.LogException(ClassName, methodName, outMessageModelBase);
+                _awaitingResponseActions.TryRemove(
+                    new KeyValuePair<Guid, Func<MessageModelBase, Task>>(outMessageModelBase.MessageId, responseAction));
             }
         }
 
