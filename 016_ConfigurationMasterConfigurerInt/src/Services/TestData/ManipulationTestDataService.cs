@@ -131,10 +131,10 @@ public class ManipulationTestDataService
         string stateBiteMask)
     {
         var source = parameters.GetByUid("1396992");
-        // The digits are parsed as a decimal number, not as binary. For example, "101" becomes 101
-        // and "0011" becomes 11. An empty string, which happens when there are no DI uids, makes
-        // Convert.ToUInt64 throw a FormatException.
-        var stateVal = Convert.ToUInt64(stateBiteMask);
+        // The digits are parsed as a binary number. For example, "101" becomes 5
+        // and "0011" becomes 3. An empty string, which happens when there are no DI uids, makes
+        // Convert.ToUInt64 throw.
+        var stateVal = Convert.ToUInt64(stateBiteMask, 2);
 
         return GetTestUlongParamMessage(
             source,
