@@ -53,7 +53,7 @@ internal static class NumberValueViewModelExtensions
         var maxValStr = string.Empty;
         // The current value line is shown only when no usable minimum exists; a valid minimum
         // clears it.
-        var currentValStr = $"{Localization.Parameter.CurrentValue}: {numberVal.GetDecimal().ToString(CultureInfo.InvariantCulture)} {uomStr}";
+        var currentValStr = $"{Localization.Parameter.CurrentValue}: {numberVal.GetDecimal().ToString(CultureInfo.InvariantCulture)} {uomStr}{Environment.NewLine}";
 
 
         if (minValAttr is not null)
@@ -82,7 +82,7 @@ internal static class NumberValueViewModelExtensions
             }
         }
 
-        // With only a current value and a max, the two are joined with no separator between them.
+        // With only a current value and a max, the two are separated by a line break.
         return $"{currentValStr}{minValStr}{maxValStr}".Trim();
     }
 }
