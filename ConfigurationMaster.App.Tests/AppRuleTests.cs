@@ -74,6 +74,7 @@ public class AppRuleTests
     [InlineData("1004", "200", "MaxValueIs", "150", 20.5)]
     [InlineData("1004", "-60", "MinValueIs", "-50", 20.5)]
     [InlineData("1004", "21,5", null, null, 21.5)]
+    [InlineData("1004", "00", null, null, 0)]
     public async Task NumberInputsKeepDeviceLimits(string uid, string input, string? error, string? limit, double value)
     {
         await StartLoaded();

@@ -149,7 +149,9 @@ public static class StringExtensions
          
          if (prevStartsWithTrailingZero)
          {
-            result = result.TrimStart('0');
+            var intPart = trimmed_prevText.TrimStart('0');
+            if (intPart.IsEmpty()) intPart = "0";
+            result = separ != null ? $"{intPart}{separ}{decimals}" : intPart;
          }
          
          return result.Trim();
