@@ -93,6 +93,9 @@ public static class UserControlExtensions
             new Vector(96, 96)
         );
 
+        try
+        {
+
         // 5) DrawingContext에 그리기
         using var ctx = finalBitmap.CreateDrawingContext(false);
         
@@ -151,6 +154,12 @@ public static class UserControlExtensions
         }
 
         return finalBitmap;
+        }
+        catch
+        {
+            finalBitmap.Dispose();
+            throw;
+        }
     }
 
     /// <summary>
@@ -210,6 +219,7 @@ public static class UserControlExtensions
         }
         catch
         {
+            bitmap.Dispose();
             return null;
         }
     }
