@@ -10,6 +10,7 @@ namespace ConfigurationMaster.App.Services.LocalizationService
 	public class LocalizationService : ILocalizationService
 	{
 		private string _currentCulture = string.Empty;
+		private readonly CultureInfo _defaultCulture = CultureInfo.CurrentCulture;
 
 		public void SetCulture(string name)
 		{
@@ -24,7 +25,7 @@ namespace ConfigurationMaster.App.Services.LocalizationService
 
 		public void SetDefaultCulture()
 		{
-			SetCulture(CultureInfo.CurrentCulture);
+			SetCulture(_defaultCulture);
 		}
 
 		/// <summary>
