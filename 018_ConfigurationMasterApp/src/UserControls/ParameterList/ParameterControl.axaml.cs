@@ -11,10 +11,10 @@ namespace ConfigurationMaster.App.UserControls.ParameterList
         /// <summary>
         /// The default width of 1 applies until a value is set.
         /// </summary>
-        public static readonly StyledProperty<double> ValueColumnWidthProperty = AvaloniaProperty.Register<ParameterGroupControl, double>(
+        public static readonly StyledProperty<double> ValueColumnWidthProperty = AvaloniaProperty.Register<ParameterControl, double>(
             "ValueColumnWidth", 1);
 
-        public static readonly StyledProperty<double> MinMaxColumnWidthProperty = AvaloniaProperty.Register<ParameterGroupControl, double>(
+        public static readonly StyledProperty<double> MinMaxColumnWidthProperty = AvaloniaProperty.Register<ParameterControl, double>(
             "MinMaxColumnWidth", 1);
 
         public double ValueColumnWidth
