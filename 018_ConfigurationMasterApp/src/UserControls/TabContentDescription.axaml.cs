@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using Avalonia;
 using Avalonia.Controls;
@@ -52,9 +53,10 @@ public partial class TabContentDescription : UserControl
     /// </summary>
     static TabContentDescription()
     {
-        // Only Description triggers a redraw; a later change to ConfigurationPath alone does not
-        // reload images.
+        // Both Description and ConfigurationPath trigger a redraw, so images are reloaded when
+        // either changes.
         DescriptionProperty.Changed.AddClassHandler<TabContentDescription>((x, _) => x.OnDescriptionChanged());
+        ConfigurationPathProperty.Changed.AddClassHandler<TabContentDescription>((x, _) => x.OnDescriptionChanged());
     }
 
     /// <summary>
@@ -89,7 +91,12 @@ public partial class TabContentDescription : UserControl
     {
         // Old controls are always removed first, so a null description leaves the panel empty
         // rather than showing stale content.
+        var oldChildren = HtmlContainer.Children.ToArray();
         HtmlContainer.Children.Clear(); // Clear existing content
+        foreach (var oldChild in oldChildren)
+        {
+            DisposeImages(oldChild);
+        }
 
         if (html == null)
         {
@@ -327,6 +334,21 @@ public partial class TabContentDescription : UserControl
         }
 
         return null; // Return null if the image couldn't be loaded
+    }
+
+    private static void DisposeImages(Control control)
+    {
+        if (control is Image { Source: Bitmap bitmap })
+        {
+            bitmap.Dispose();
+        }
+        else if (control is Panel panel)
+        {
+            foreach (var child in panel.Children)
+            {
+                DisposeImages(child);
+            }
+        }
     }
 
     /// <summary>
