@@ -14,6 +14,8 @@ namespace ConfigurationMaster.App.UserControls.Tabs;
 
 public partial class TabsUserControl : ReactiveUserControl<TabsViewModel>
 {
+    private DispatcherTimer? _slideTimer;
+
     public TabsUserControl()
     {
         InitializeComponent();
@@ -80,7 +82,9 @@ public partial class TabsUserControl : ReactiveUserControl<TabsViewModel>
 
     private void SlideTabsRight(double shift, Panel itemsPanelRoot)
     {
+        _slideTimer?.Stop();
         var timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(1) };
+        _slideTimer = timer;
         var startShift = GetCurrentRenderTransform(itemsPanelRoot).X;
         var curShift = startShift + 9;
         timer.Tick += (_, _) =>
@@ -112,7 +116,9 @@ public partial class TabsUserControl : ReactiveUserControl<TabsViewModel>
 
     private void SlideTabsLeft(double shift, Panel itemsPanelRoot)
     {
+        _slideTimer?.Stop();
         var timer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(1) };
+        _slideTimer = timer;
         var startShift = (itemsPanelRoot.RenderTransform as TranslateTransform)?.X ?? 0;
         var curShift = startShift - 9;
         timer.Tick += (_, _) =>
