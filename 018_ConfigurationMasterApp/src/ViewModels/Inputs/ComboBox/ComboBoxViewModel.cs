@@ -33,6 +33,10 @@ internal class ComboBoxViewModel : InputViewModelBase
         private set
         {
             var oldValue = _value;
+            if (oldValue == value)
+            {
+                return;
+            }
             // Tooltip and text look up the item by the new Value, so they must run after the field
             // is stored.
             this.RaiseAndSetIfChanged(ref _value, value);
@@ -71,8 +75,8 @@ internal class ComboBoxViewModel : InputViewModelBase
         _items = new ObservableCollection<SelectItemModel>(
             items.Select(i => new SelectItemModel(i.Key, i.Value, i.Key == value)));
         Items = _items;
-        Value = value;
         _value = value;
+        Value = value;
         UpdatedToolTip();
         UpdatedText();
         
