@@ -212,7 +212,7 @@ namespace ConfigurationMaster.App.ViewModels.Tabs.TabContent.KxyValidation
         /// <summary>
         /// Indexed by slot number starting at 1; only slots 1 to 16 are published.
         /// </summary>
-        private readonly uint[] arrNameDI = new uint[64];
+        private readonly uint[] arrNameDI = new uint[65];
         public uint Name_DI_01 { get; set; }
         public uint Name_DI_02 { get; set; }
         public uint Name_DI_03 { get; set; }
