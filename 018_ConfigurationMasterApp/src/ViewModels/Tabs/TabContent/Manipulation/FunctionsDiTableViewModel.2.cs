@@ -59,7 +59,7 @@ namespace ConfigurationMaster.App.ViewModels.Tabs.TabContent.Manipulation
 
                 if(!hasValue)
                 {
-                    displayValue = Manipulation.NoSignal;
+                    displayValue = Localization.Manipulation.NoSignal;
                 }
 
                 var tableItem = TableViewModel.GetItem(param.Id);
