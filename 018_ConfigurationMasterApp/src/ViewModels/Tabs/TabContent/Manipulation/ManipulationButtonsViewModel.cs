@@ -29,7 +29,7 @@ namespace ConfigurationMaster.App.ViewModels.Tabs.TabContent.Manipulation
     {
         private readonly EventHandler<ManipulationButtonEventArgs> _onButtonPressed;
 
-        private ObservableCollection<ManipulationButtonViewModel> Buttons { get; }
+        public ObservableCollection<ManipulationButtonViewModel> Buttons { get; }
 
         private readonly IBrush _activeButtonBackground = new SolidColorBrush(Avalonia.Media.Color.Parse("#CFE7F8"), 1); 
 
@@ -127,8 +127,7 @@ namespace ConfigurationMaster.App.ViewModels.Tabs.TabContent.Manipulation
                 return ManipulationButtonType.Stop;
             }
 
-            // An unknown value leaves type at the enum's default value, and that button is
-            // highlighted.
+            // An unknown value leaves type at the enum's default value.
             _parameterValueButtonTypesDict.TryGetValue(paramValue.Value, out var type);
 
             return type;
@@ -137,6 +136,11 @@ namespace ConfigurationMaster.App.ViewModels.Tabs.TabContent.Manipulation
         private ManipulationButtonViewModel GetButtonDataByParameterValue(ValueModelBase parameterValueModel)
         {
             var typedValue = (parameterValueModel as EnumValueModel)?.TypedValue;
+
+            if (typedValue is not null && !_parameterValueButtonTypesDict.ContainsKey(typedValue.Value))
+            {
+                return null;
+            }
 
             var buttonData = GetManipulationButtonTypeByValue(typedValue);
 
