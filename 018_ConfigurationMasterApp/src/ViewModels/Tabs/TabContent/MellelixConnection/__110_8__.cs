@@ -12,5 +12,5 @@ public class МВ110_8ДФ : DeviceBase
     protected override int AiCount => 0;
     protected override int DoCount => 0;
     protected override int AoCount => 0;
-    public override string Name => "МВ110-8ДФ (1 адрес, 9600, 8n1";
+    public override string Name => "МВ110-8ДФ (1 адрес, 9600, 8n1)";
 }
