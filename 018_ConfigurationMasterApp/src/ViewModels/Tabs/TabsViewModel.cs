@@ -174,6 +174,10 @@ namespace ConfigurationMaster.App.ViewModels.Tabs;
         {
             foreach (var tabId in tabIds)
             {
+                if (_tabToDisableAfterDeselect.Equals(tabId))
+                {
+                    _tabToDisableAfterDeselect = Guid.Empty;
+                }
                 GetTabById(tabId)?.Enable();
             }
         }
