@@ -70,8 +70,10 @@ namespace ConfigurationMaster.App.ViewModels.TitlePage
                     
             }
 
-            // The mode is re-enabled even when no button matched the requested functions.
-            Disabled = false;
+            // The mode is re-enabled once at least one of its buttons is enabled; an empty button
+            // list also re-enables it.
+            if (Buttons.Count == 0 || Buttons.Any(x => x.Disabled != true))
+                Disabled = false;
         }
     }
 }
