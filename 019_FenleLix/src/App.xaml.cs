@@ -61,6 +61,7 @@ namespace FenleLix
                     CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo(culture);
                 }
                 Window splash = null;
+                var splashShown = new ManualResetEventSlim(false);
                 // The splash gets its own thread and dispatcher loop so it keeps painting while
                 // the UI thread is busy in the bootstrapper. Making it a background thread means
                 // it cannot keep the process alive.
@@ -68,6 +69,7 @@ namespace FenleLix
                 {
                     splash = new SplashImage();
                     splash.Show();
+                    splashShown.Set();
                     Dispatcher.Run();
                 }) { IsBackground = true };
                 th.SetApartmentState(ApartmentState.STA);
@@ -94,6 +96,7 @@ namespace FenleLix
                 Directory.SetCurrentDirectory(currentFolder);
                 new Bootstrapper().Run();
 
+                splashShown.Wait();
                 CloseWindowSafe(splash);
             }
             catch (Exception ex)
