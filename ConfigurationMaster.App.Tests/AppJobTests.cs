@@ -35,7 +35,7 @@ namespace ConfigurationMaster.App.Tests;
 public class AppJobTests
 {
     [AvaloniaFact]
-    public async Task A3_TitlePageChoosesMode()
+    public async Task TitlePageChoosesMode()
     {
         var configurator = await StartAsync();
 
@@ -47,7 +47,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A4_NavigatesTabs()
+    public async Task NavigatesTabs()
     {
         var configurator = await StartAsync();
         await configurator.SelectMode("block_setup");
@@ -66,7 +66,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A5_EditsParametersWithTheirEditorsAndStepLogic()
+    public async Task EditsParametersWithTheirEditorsAndStepLogic()
     {
         var configurator = await StartAsync();
         await configurator.SelectMode("block_setup");
@@ -88,7 +88,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A6_ShowsStepDescription()
+    public async Task ShowsStepDescription()
     {
         var configurator = await StartAsync();
         await configurator.SelectMode("block_setup");
@@ -101,7 +101,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A7_WritesChangedParametersToDevice()
+    public async Task WritesChangedParametersToDevice()
     {
         var configurator = await StartAsync();
         await configurator.SendDeviceData();
@@ -126,7 +126,7 @@ public class AppJobTests
     [InlineData("block_setup", "Калибровка")]
     [InlineData("block_quick", "title page")]
     [InlineData("block_service", "closed")]
-    public async Task A8_FinishGoesOnAsItsTypeSays(string block, string expected)
+    public async Task FinishGoesOnAsItsTypeSays(string block, string expected)
     {
         var configurator = await StartAsync();
         await configurator.SendDeviceData();
@@ -158,7 +158,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A9_CancelAsksBeforeClosing()
+    public async Task CancelAsksBeforeClosing()
     {
         var configurator = await StartAsync();
         await configurator.SelectMode("block_setup");
@@ -175,7 +175,7 @@ public class AppJobTests
     [AvaloniaTheory]
     [InlineData(0, "Общие")]
     [InlineData(3, "Итог")]
-    public async Task A10_ExportsTabAsCsv(int tab, string tabName)
+    public async Task ExportsTabAsCsv(int tab, string tabName)
     {
         var configurator = await StartAsync();
         await configurator.SelectMode("block_setup");
@@ -193,7 +193,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A11_OpensChartForTabParameters()
+    public async Task OpensChartForTabParameters()
     {
         var configurator = await StartAsync();
         await configurator.SelectMode("block_setup");
@@ -209,7 +209,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A12_SummaryListsBlockParameters()
+    public async Task SummaryListsBlockParameters()
     {
         var configurator = await StartAsync();
         await configurator.SelectMode("block_setup");
@@ -228,7 +228,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A13_CalibratesAfterTabsAreRebuilt()
+    public async Task CalibratesAfterTabsAreRebuilt()
     {
         var configurator = await StartAsync();
         await configurator.SendDeviceData();
@@ -254,7 +254,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A14_ManipulatesValve()
+    public async Task ManipulatesValve()
     {
         var configurator = await StartAsync();
         await configurator.SendDeviceData();
@@ -277,7 +277,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A17_ShowsDeviceStatus()
+    public async Task ShowsDeviceStatus()
     {
         var configurator = await StartAsync();
         TitlePageWindow? titlePage = null;
@@ -293,7 +293,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A18_MovesToConfiguratorPosition()
+    public async Task MovesToConfiguratorPosition()
     {
         var configurator = await StartAsync();
         await configurator.SelectMode("block_setup");
@@ -308,7 +308,7 @@ public class AppJobTests
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public async Task A19_ExitsOnCloseApplicationOrLostChannel(bool closeApplication)
+    public async Task ExitsOnCloseApplicationOrLostChannel(bool closeApplication)
     {
         var pipe = new NamedPipeServerStream("fenleLixConfigurationMaster", PipeDirection.InOut,
             NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
@@ -339,7 +339,7 @@ public class AppJobTests
     }
 
     [AvaloniaFact]
-    public async Task A20_ShowsErrorPanel()
+    public async Task ShowsErrorPanel()
     {
         var configurator = await StartAsync(wizard: Path.Combine(SampleDir, "missing.json"));
 
@@ -351,7 +351,7 @@ public class AppJobTests
     [AvaloniaTheory]
     [InlineData("en", "Address")]
     [InlineData("ru", "Адрес")]
-    public async Task A21_UsesLanguageOfFirstArgument(string culture, string addressLabel)
+    public async Task UsesLanguageOfFirstArgument(string culture, string addressLabel)
     {
         var configurator = await StartAsync(culture);
         await WaitUntil(() => configurator.ViewModel.DeviceViewModel.IsDeviceSelected);

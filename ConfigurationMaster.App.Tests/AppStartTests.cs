@@ -14,7 +14,7 @@ namespace ConfigurationMaster.App.Tests;
 public class AppStartTests
 {
     [AvaloniaFact]
-    public async Task A1_StartsAndWaitsForConfigurator()
+    public async Task StartsAndWaitsForConfigurator()
     {
         // The app's pipe client connects to the configurator's channel.
         var window = (await ConnectAsync()).Window;
@@ -28,7 +28,7 @@ public class AppStartTests
     }
 
     [AvaloniaFact]
-    public async Task A2_ShowsDeviceFromConfiguration()
+    public async Task ShowsDeviceFromConfiguration()
     {
         var wizardFile = Path.Combine(AppContext.BaseDirectory, "TestData", "TESTDEV", "TESTDEV.json");
         var window = (await StartAsync(wizard: wizardFile, device: "TESTDEV")).Window;

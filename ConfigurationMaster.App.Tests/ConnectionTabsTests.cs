@@ -23,7 +23,7 @@ public class ConnectionTabsTests
     [AvaloniaTheory]
     [InlineData("1.1.8")]
     [InlineData("1.3.2")]
-    public async Task A15_MellelixTabShowsTerminalsWithWiringWarnings(string version)
+    public async Task MellelixTabShowsTerminalsWithWiringWarnings(string version)
     {
         var configurator = await StartAsync(wizard: WizardFile($"MELLELIX360/BRIDATRA-24.01/{version}/BRIDATRA-24.01.json"),
             device: "BRIDATRA-24.01");
@@ -44,7 +44,7 @@ public class ConnectionTabsTests
     }
 
     [AvaloniaFact]
-    public async Task A16_KxyValidationAndConnectionTabs()
+    public async Task KxyValidationAndConnectionTabs()
     {
         var configurator = await StartAsync(wizard: WizardFile("KXY/KXY1-M02/1.0.0/KXY1-M02.json"), device: "KXY1-M02");
         await configurator.SelectMode("block_setup");

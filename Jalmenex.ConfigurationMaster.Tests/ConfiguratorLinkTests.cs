@@ -11,7 +11,7 @@ using static Jalmenex.ConfigurationMaster.Tests.ConfiguratorLinkFixture;
 namespace Jalmenex.ConfigurationMaster.Tests;
 
 /// <summary>
-/// The configurator's jobs (C1-C10) through 010's service over the pipe on this machine; the test
+/// The configurator's jobs through 010's service over the pipe on this machine; the test
 /// plays the app's end (and the chart program's end for 003).
 /// </summary>
 [Collection(ConfiguratorLinkCollection.Name)]
@@ -24,7 +24,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
         ChartParametersType = 6;
 
     [Fact]
-    public async Task C1_the_app_gets_the_device_and_its_wizard_file_when_it_connects()
+    public async Task the_app_gets_the_device_and_its_wizard_file_when_it_connects()
     {
         var wizardFile = UseProgramData("C1DEV");
         var (device, _) = CreateDevice("C1DEV", (1001, ElementType.Float, 1.5f));
@@ -40,7 +40,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     [Fact]
-    public async Task C2_a_write_from_the_app_reaches_the_device_and_is_answered()
+    public async Task a_write_from_the_app_reaches_the_device_and_is_answered()
     {
         var (device, communication) = CreateDevice("C2DEV", (1001, ElementType.Float, 1f));
         await using var app = await OpenAppAsync(device);
@@ -55,7 +55,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     [Fact]
-    public async Task C3_device_status_and_the_device_value_are_sent_while_the_app_is_connected()
+    public async Task device_status_and_the_device_value_are_sent_while_the_app_is_connected()
     {
         var (device, communication) = CreateDevice("C3DEV", (1001, ElementType.Float, 1f));
         await using var app = await OpenAppAsync(device);
@@ -69,7 +69,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     [Fact]
-    public async Task C4_calibration_start_writes_and_adds_the_calibration_readings_stop_removes_them()
+    public async Task calibration_start_writes_and_adds_the_calibration_readings_stop_removes_them()
     {
         var (device, communication) = CreateDevice("C4DEV", (1001, ElementType.Float, 1f), (1321216, ElementType.Unsigned, 60UL));
         await using var app = await OpenAppAsync(device);
@@ -87,7 +87,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     [Fact]
-    public async Task C5_manipulation_start_adds_the_manipulation_readings_stop_removes_them()
+    public async Task manipulation_start_adds_the_manipulation_readings_stop_removes_them()
     {
         var (device, _) = CreateDevice("C5DEV", (1001, ElementType.Float, 1f), (1404416, ElementType.Unsigned, 40UL));
         await using var app = await OpenAppAsync(device);
@@ -104,7 +104,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     [Fact]
-    public async Task C6_an_open_chart_request_sends_the_parameters_to_the_chart_program()
+    public async Task an_open_chart_request_sends_the_parameters_to_the_chart_program()
     {
         var (device, _) = CreateDevice("C6DEV", (1001, ElementType.Float, 1f), (1002, ElementType.Float, 2f));
         var charted = device.AllDeviceParameters[1];
@@ -123,7 +123,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     [Fact]
-    public async Task C7_close_and_position_reach_the_app()
+    public async Task close_and_position_reach_the_app()
     {
         var (device, _) = CreateDevice("C7DEV", (1001, ElementType.Float, 1f));
         await using var app = await OpenAppAsync(device);
@@ -138,7 +138,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     [Fact]
-    public async Task C8_the_app_closing_is_reported_and_ends_the_session()
+    public async Task the_app_closing_is_reported_and_ends_the_session()
     {
         var (device, _) = CreateDevice("C8DEV", (1001, ElementType.Float, 1f));
         var app = await OpenAppAsync(device);
@@ -151,7 +151,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     [Fact]
-    public void C9_a_device_has_a_configuration_when_its_wizard_folder_exists()
+    public void a_device_has_a_configuration_when_its_wizard_folder_exists()
     {
         UseProgramData("C9DEV");
         var versioning = new ConfigurationMasterVersioningService(new FileSystem());
@@ -161,7 +161,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     [Fact]
-    public async Task C10_the_chart_messages_reach_the_chart_program()
+    public async Task the_chart_messages_reach_the_chart_program()
     {
         var (device, _) = CreateDevice("C10DEV", (1001, ElementType.Float, 1f));
         await using var chart = await ConnectChartAsync();
