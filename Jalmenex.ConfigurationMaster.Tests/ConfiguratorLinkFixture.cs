@@ -18,7 +18,7 @@ namespace Jalmenex.ConfigurationMaster.Tests;
 
 /// <summary>
 /// The two channels have fixed names and a pipe server stays open for the life of the process, so
-/// the tests that use them share one 010 service and one 003 chart service and run alone.
+/// the tests that use them share one Jalmenex.ConfigurationMaster service and one Jalmenex.GraphicsUtility.Messages chart service and run alone.
 /// </summary>
 [CollectionDefinition(Name, DisableParallelization = true)]
 public class ConfiguratorLinkCollection : ICollectionFixture<ConfiguratorLinkFixture>
@@ -27,7 +27,7 @@ public class ConfiguratorLinkCollection : ICollectionFixture<ConfiguratorLinkFix
 }
 
 /// <summary>
-/// 010's service as the configurator joins it: one pipe library for both channels, 003's chart
+/// Jalmenex.ConfigurationMaster's service as the configurator joins it: one pipe library for both channels, Jalmenex.GraphicsUtility.Messages's chart
 /// service, Start() on both. The app's executable is not found here, so nothing is launched; the
 /// tests play the app's and the chart's ends.
 /// </summary>
@@ -85,7 +85,7 @@ public class ConfiguratorLinkFixture : IDisposable
 
     /// <summary>
     /// A device described by a file, as the configurator holds one: a Jalmenex-protocol device
-    /// (so 003 can describe it to the chart program) whose parameters carry their uid as
+    /// (so Jalmenex.GraphicsUtility.Messages can describe it to the chart program) whose parameters carry their uid as
     /// communication id and as AdditionalIdOption.
     /// </summary>
     public static (Device Device, LinkTestDeviceCommunication Communication) CreateDevice(string name, params (int Uid, ElementType Type, object Value)[] parameters)

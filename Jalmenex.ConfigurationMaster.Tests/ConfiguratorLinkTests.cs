@@ -11,13 +11,13 @@ using static Jalmenex.ConfigurationMaster.Tests.ConfiguratorLinkFixture;
 namespace Jalmenex.ConfigurationMaster.Tests;
 
 /// <summary>
-/// The configurator's jobs through 010's service over the pipe on this machine; the test
-/// plays the app's end (and the chart program's end for 003).
+/// The configurator's jobs through Jalmenex.ConfigurationMaster's service over the pipe on this machine; the test
+/// plays the app's end (and the chart program's end for Jalmenex.GraphicsUtility.Messages).
 /// </summary>
 [Collection(ConfiguratorLinkCollection.Name)]
 public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
 {
-    // MessageType values on the app's channel; ChartParametersType is 003's Parameters message.
+    // MessageType values on the app's channel; ChartParametersType is Jalmenex.GraphicsUtility.Messages's Parameters message.
     private const int ConfigureDeviceType = 0, OpenChartType = 1, WriteParametersType = 2, CloseApplicationType = 3,
         WriteParametersResultType = 4, DeviceDataType = 5, BaseResponseType = 6, StartCalibrationType = 7,
         StopCalibrationType = 9, StartManipulationType = 10, StopManipulationType = 12, PositionType = 13,
@@ -188,7 +188,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
 
     /// <summary>
     /// Configures the device, connects as the app and takes the ConfigureDevice message; disposing
-    /// disconnects and waits until 010 has reported the app closed, so the next test starts clean.
+    /// disconnects and waits until Jalmenex.ConfigurationMaster has reported the app closed, so the next test starts clean.
     /// </summary>
     private async Task<AppSession> OpenAppAsync(Device device)
     {
@@ -197,7 +197,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
         try
         {
             var configureDevice = await session.ReceiveAsync(ConfigureDeviceType);
-            // 010 reports the app started, then marks it connected.
+            // Jalmenex.ConfigurationMaster reports the app started, then marks it connected.
             await Within(fixture.Started.Reader.ReadAsync().AsTask());
             await Within(Task.Run(async () =>
             {
@@ -214,7 +214,7 @@ public class ConfiguratorLinkTests(ConfiguratorLinkFixture fixture)
     }
 
     /// <summary>
-    /// Connects as the chart program; the connection ends when 003 has marked it gone.
+    /// Connects as the chart program; the connection ends when Jalmenex.GraphicsUtility.Messages has marked it gone.
     /// </summary>
     private async Task<ChartSession> ConnectChartAsync()
     {

@@ -62,7 +62,7 @@ var master = new ConfigurationMasterCommunicationService(
 
 chart.Start();
 master.Start();
-// A configurator offers the app only where 010 enables it (Windows 10 or 11); this stand-in
+// A configurator offers the app only where Jalmenex.ConfigurationMaster enables it (Windows 10 or 11); this stand-in
 // starts it regardless.
 Console.WriteLine($"[host] enabled by 010's settings and OS check: {master.IsEnabled()}");
 var versioning = new ConfigurationMasterVersioningService(new System.IO.Abstractions.FileSystem());
