@@ -76,7 +76,6 @@ internal class ComboBoxViewModel : InputViewModelBase
             items.Select(i => new SelectItemModel(i.Key, i.Value, i.Key == value)));
         Items = _items;
         _value = value;
-        Value = value;
         UpdatedToolTip();
         UpdatedText();
         
