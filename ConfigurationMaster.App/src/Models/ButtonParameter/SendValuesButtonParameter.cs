@@ -12,7 +12,7 @@ namespace ConfigurationMaster.App.Models.ButtonParameter
 		public List<WriteParameterMessageModel> ChangedParameters { get; }
 		
 		public SendValuesButtonParameter(List<WriteParameterMessageModel> changedParameters)  : base(
-			MainContentButtonType.Graph)
+			MainContentButtonType.Writing)
 		{
 			ChangedParameters = changedParameters;
 		}
