@@ -66,6 +66,18 @@ public class AppRuleTests
         Assert.Equal(deviceValue.GetString(), values.GetValueModel(editor, parameter.ElementType).GetString());
     }
 
+    [AvaloniaFact]
+    public async Task TextInputRevertsToDeviceValueBeforeAnyEdit()
+    {
+        await StartLoaded();
+        var parameter = ServiceInjector.GetService<IDeviceContext>()!.GetParameter("1001")!;
+        var editor = ServiceInjector.GetService<IValueService>()!.GetInputViewModel(parameter, (_, _) => { });
+
+        editor.Revert();
+
+        Assert.False(editor.IsChanged());
+    }
+
     [AvaloniaTheory]
     [InlineData("1005", "-150", "MinValueIs", "-100", -2)]
     [InlineData("1005", "150", "MaxValueIs", "100", -2)]

@@ -49,12 +49,12 @@ namespace ConfigurationMaster.App.ViewModels.Inputs
         /// <param name="isEditable">Editable flag</param>
         public StringInputViewModel(string value, bool isEditable) : base(isEditable)
         {
-            // Starting the previous value at the initial one means a Revert before any edit
-            // restores the initial text.
-            _prevValue = value;
             _origValue = value;
             CurrentValue = value;
             _currentValue = value;
+            // Set after the first assignment, which stores the empty old field as previous value,
+            // so a Revert before any edit restores the initial text.
+            _prevValue = value;
             string toolTip = $"{Parameter.CurrentValue}: {_currentValue}";
             if (!isEditable)
             {
