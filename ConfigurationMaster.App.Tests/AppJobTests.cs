@@ -98,6 +98,12 @@ public class AppJobTests
         Assert.Equal(SampleDir, description.ConfigurationPath);
         await WaitUntil(() => configurator.Window.GetVisualDescendants().OfType<TextBlock>()
             .Any(t => t.IsEffectivelyVisible && t.Inlines!.OfType<Run>().Any(r => r.Text == "Общие настройки прибора.")));
+
+        // The lines of a preformatted text stay apart.
+        var control = configurator.Window.GetVisualDescendants().OfType<TabContentDescription>().First(c => c.IsEffectivelyVisible);
+        control.Description = "<html><body><pre>Первая строка\nВторая строка</pre></body></html>";
+        await WaitUntil(() => control.GetVisualDescendants().OfType<TextBlock>().Any(t => string.Join("|",
+            t.Inlines!.Select(i => i is Run r ? r.Text : i is LineBreak ? "br" : "?")) == "Первая строка|br|Вторая строка"));
     }
 
     [AvaloniaFact]

@@ -189,14 +189,20 @@ public partial class TabContentDescription : UserControl
             if (child.NodeType == HtmlNodeType.Text)
             {
                 var lines = child.InnerText.Split('\n'); // Split text into lines
+                var isLineAdded = false;
                 foreach (var line in lines)
                 {
                     if (!string.IsNullOrWhiteSpace(line))
                     {
-                        // Each non-blank line becomes its own Run with no LineBreak between them,
-                        // so newlines inside a text node do not produce visual line breaks; only
-                        // explicit br elements do. Blank lines are dropped entirely.
+                        // Each non-blank line becomes its own Run, with a LineBreak between the
+                        // lines of one text node. Blank lines are dropped entirely.
+                        if (isLineAdded)
+                        {
+                            textBlock.Inlines?.Add(new LineBreak());
+                        }
+
                         textBlock.Inlines?.Add(new Run { Text = line });
+                        isLineAdded = true;
                     }
                 }
             }
