@@ -278,6 +278,13 @@ public class AppJobTests
         Assert.All(configurator.Received(2), m => Assert.Equal(2,
             m["Parameters"]![0]!["ParameterValueMessage"]!["TypedValue"]!.GetValue<int>()));
 
+        // A reset that the device refuses gives the controls back.
+        configurator.WriteErrorText = "Нет связи с прибором";
+        var reset = configurator.Shown<ManipulationButtonViewModel>().Single(b => b.ManipulationButtonType == ManipulationButtonType.ResetAccidents);
+        reset.ButtonCommand.Execute(null);
+        await WaitUntil(() => configurator.Received(2).Count == 3);
+        await WaitUntil(() => !reset.IsLoading && !reset.Disabled);
+
         configurator.Press(MainContentButtonType.Previous);
         await WaitUntil(() => configurator.Received(12).Count == 1);
     }

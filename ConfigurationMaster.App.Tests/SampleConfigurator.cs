@@ -57,6 +57,8 @@ internal sealed class SampleConfigurator
         Path.Combine(AppContext.BaseDirectory, "TestData", "JalmenexConfigurations", relativePath);
 
     public Guid DeviceId { get; } = Guid.NewGuid();
+    // When set, the device refuses every written parameter with this text.
+    public string WriteErrorText { get; set; } = string.Empty;
     public Window Window { get; }
     public MainWindowViewModel ViewModel => (MainWindowViewModel)Window.DataContext!;
 
@@ -332,14 +334,14 @@ internal sealed class SampleConfigurator
                     results.Add(new JsonObject
                     {
                         ["ParameterId"] = parameter!["Id"]!.ToString(), ["ParameterName"] = parameter["Name"]!.ToString(),
-                        ["Description"] = "Записано", ["ErrorText"] = string.Empty, ["IsError"] = false,
+                        ["Description"] = "Записано", ["ErrorText"] = WriteErrorText, ["IsError"] = WriteErrorText != string.Empty,
                     });
                 }
 
                 await Send(new JsonObject
                 {
-                    ["MessageType"] = 4, ["MessageId"] = Guid.NewGuid(), ["RequestId"] = requestId, ["IsError"] = false,
-                    ["ErrorMessage"] = string.Empty, ["DeviceId"] = DeviceId, ["DeviceName"] = _device,
+                    ["MessageType"] = 4, ["MessageId"] = Guid.NewGuid(), ["RequestId"] = requestId, ["IsError"] = WriteErrorText != string.Empty,
+                    ["ErrorMessage"] = WriteErrorText, ["DeviceId"] = DeviceId, ["DeviceName"] = _device,
                     ["WriteValueResults"] = results,
                 });
             }

@@ -416,8 +416,8 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
 
     /// <summary>
     /// Reset is a two-step write of the same enum parameter: first 0, then 1 only after the first
-    /// write succeeds. Alarms are cleared locally and controls re-enabled only after the second
-    /// write succeeds.
+    /// write succeeds. Alarms are cleared locally only after the second write succeeds; an error or
+    /// other reply to either write re-enables the controls with the alarms kept.
     /// </summary>
     private async void ResetAccidents()
     {
@@ -441,36 +441,65 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
             var enumParameterValue = resetAccidentsParameter.ParameterValueModel as EnumValueModel ?? new EnumValueModel();
             enumParameterValue.SetValue(resetAccidentsValue);
 
+            void EndReset()
+            {
+                ValveControlParameterTable.Enable();
+                ManipulationButtonsViewModel.EnableButtons();
+                ManipulationButtonsViewModel.HideLoader(ManipulationButtonType.ResetAccidents);
+                RefreshButtonsByAccidents();
+            }
+
             await SendParameter(resetAccidentsParameter, async r =>
             {
-                if (r is not WriteParametersResultMessageModel writeParametersResultModel)
-                    return;
-
-                if (writeParametersResultModel.IsError)
-                    return;
-
-                var resetAccidentsValueToSet = 1;
-
-                enumParameterValue.SetValue(resetAccidentsValueToSet);
-
-                await SendParameter(resetAccidentsParameter, messageModelBase =>
+                // The callback runs as async void, so its own faults are caught here.
+                try
                 {
-                    if (messageModelBase is not WriteParametersResultMessageModel writeParametersResultMessageModel)
+                    if (r is not WriteParametersResultMessageModel writeParametersResultModel)
+                    {
+                        EndReset();
                         return;
+                    }
 
-                    if (writeParametersResultMessageModel.IsError)
+                    if (writeParametersResultModel.IsError)
+                    {
+                        EndReset();
                         return;
+                    }
 
-                    var uLongValue = new UlongValueModel(0);
+                    var resetAccidentsValueToSet = 1;
 
-                    // Clears the displayed alarms immediately with a zero value instead of waiting
-                    // for the next device data.
-                    Accidents.Update(uLongValue);
+                    enumParameterValue.SetValue(resetAccidentsValueToSet);
 
-                    ValveControlParameterTable.Enable();
-                    ManipulationButtonsViewModel.EnableButtons();
-                    ManipulationButtonsViewModel.HideLoader(ManipulationButtonType.ResetAccidents);
-                });
+                    await SendParameter(resetAccidentsParameter, messageModelBase =>
+                    {
+                        if (messageModelBase is not WriteParametersResultMessageModel writeParametersResultMessageModel)
+                        {
+                            EndReset();
+                            return;
+                        }
+
+                        if (writeParametersResultMessageModel.IsError)
+                        {
+                            EndReset();
+                            return;
+                        }
+
+                        var uLongValue = new UlongValueModel(0);
+
+                        // Clears the displayed alarms immediately with a zero value instead of waiting
+                        // for the next device data.
+                        Accidents.Update(uLongValue);
+
+                        ValveControlParameterTable.Enable();
+                        ManipulationButtonsViewModel.EnableButtons();
+                        ManipulationButtonsViewModel.HideLoader(ManipulationButtonType.ResetAccidents);
+                    });
+                }
+                catch (Exception e)
+                {
+                    e.LogException(ClassName, nameof(ResetAccidents));
+                    EndReset();
+                }
             });
         }
         catch (Exception e)
