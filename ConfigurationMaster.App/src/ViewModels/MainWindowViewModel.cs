@@ -63,7 +63,7 @@ public class MainWindowViewModel : WindowViewModelBase
     private readonly ICommunicationService _communicationService;
     private bool _isError;
     private readonly WizardRoot _wizardRoot;
-    private Step _treeStep;
+    private Step? _treeStep;
     private TabContentViewModelBase _currentTabContent;
     private double _mainWindowOpacity;
     private readonly Dictionary<MainContentButtonType, ICommand> _buttonCommands;
@@ -727,6 +727,8 @@ public class MainWindowViewModel : WindowViewModelBase
         _tabContentViewModels.Clear();
         // The new tabs' calibration events get subscribed on the next tab selection.
         _isCalibrationSigned = false;
+        // A block without a tree step leaves none, so no tree of an earlier block is kept.
+        _treeStep = null;
         foreach (var step in steps)
         {
             var captureStep = step;
