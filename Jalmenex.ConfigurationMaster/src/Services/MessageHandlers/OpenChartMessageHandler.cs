@@ -1,7 +1,9 @@
+using Jalmenex.Common.Tools.Logging;
 using Jalmenex.ConfigurationMaster.Interfaces;
 using Jalmenex.ConfigurationMaster.Messages;
 using Jalmenex.ConfigurationMaster.Models;
 using Jalmenex.ConfigurationMaster.Models.EventArgs;
+using Jalmenex.ConfigurationMaster.Resources;
 using Jalmenex.GraphicsUtility.Messages.Services;
 using System;
 using System.Collections.Generic;
@@ -30,10 +32,12 @@ namespace Jalmenex.ConfigurationMaster.Services.MessageHandlers
 
         /// <summary>
         /// Returns at once; the chart work and the reply run on a background task, so the caller
-        /// gets no result and sees no exceptions.
+        /// gets no result and sees no exceptions. A failure there is logged and answered with an
+        /// error reply.
         /// </summary>
         public void Handle(IDeviceAccessor deviceAccessor, ConfigurationMasterMessageReceivedEventArgs messageReceivedEventArgs)
         {
+            string methodName = nameof(Handle);
             MessageBaseDto data = messageReceivedEventArgs.ConfigurationMasterInMessageBase;
 
             // Anything other than an open-chart message is ignored and gets no reply.
@@ -55,28 +59,55 @@ namespace Jalmenex.ConfigurationMaster.Services.MessageHandlers
             // success reply below still goes out.
             Task.Run(async () =>
             {
-                // A connected chart process receives the parameters as a message; otherwise one
-                // that has started is asked to open the chart directly.
-                if (_graphicsUtilityCommunicationService.IsConnected())
+                try
                 {
-                    await _graphicsUtilityCommunicationService.SendMessage(messageToChart);
+                    // A connected chart process receives the parameters as a message; otherwise one
+                    // that has started is asked to open the chart directly.
+                    if (_graphicsUtilityCommunicationService.IsConnected())
+                    {
+                        await _graphicsUtilityCommunicationService.SendMessage(messageToChart);
+                    }
+                    else if (_graphicsUtilityCommunicationService.IsStarted())
+                    {
+                        _graphicsUtilityCommunicationService.OpenChart(messageToChart);
+                    }
+
+                    // The reply quotes the request's id so that the assistant can match it to its
+                    // request.
+                    var chartIsOpenedMessage = new BaseResponseMessageModel(
+                                            MessageType.BaseResponse,
+                                            Extensions.MessageExtensions.GetNextMessageId(),
+                                            chartData.MessageId,
+                                            false,
+                                            string.Empty);
+
+                    await _sendMessageFunc.Invoke(chartIsOpenedMessage);
                 }
-                else if (_graphicsUtilityCommunicationService.IsStarted())
+                catch (Exception ex)
                 {
-                    _graphicsUtilityCommunicationService.OpenChart(messageToChart);
+                    JalmenexLogging.LogErrorException(_type, methodName, string.Empty, ex);
+
+                    await RaiseErrorAsync(ex, chartData.MessageId);
                 }
-
-                // The reply quotes the request's id so that the assistant can match it to its
-                // request.
-                var chartIsOpenedMessage = new BaseResponseMessageModel(
-                                        MessageType.BaseResponse,
-                                        Extensions.MessageExtensions.GetNextMessageId(),
-                                        chartData.MessageId,
-                                        false,
-                                        string.Empty);
-
-                await _sendMessageFunc.Invoke(chartIsOpenedMessage);
             });
+        }
+
+        /// <summary>
+        /// Raises the error event and sends an error reply with the exception text, tied to the
+        /// original request id.
+        /// </summary>
+        private async Task RaiseErrorAsync(Exception e, Guid requestId)
+        {
+            var errorResponse = new BaseResponseMessageModel(
+                                    MessageType.BaseResponse,
+                                    Extensions.MessageExtensions.GetNextMessageId(),
+                                    requestId,
+                                    isError: true,
+                                    errorMessage: e.Message);
+
+            _onError(this, new ConfigurationMasterErrorEventArgs(Errors.Error, e.Message));
+
+            await _sendMessageFunc.Invoke(errorResponse);
         }
     }
 }
