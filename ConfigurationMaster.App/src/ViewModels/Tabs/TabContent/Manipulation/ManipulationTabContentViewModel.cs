@@ -443,8 +443,7 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
 
             void EndReset()
             {
-                ValveControlParameterTable.Enable();
-                ManipulationButtonsViewModel.EnableButtons();
+                EnableControls();
                 ManipulationButtonsViewModel.HideLoader(ManipulationButtonType.ResetAccidents);
                 RefreshButtonsByAccidents();
             }
@@ -490,9 +489,7 @@ internal class ManipulationTabContentViewModel : TabContentViewModelBase
                         // for the next device data.
                         Accidents.Update(uLongValue);
 
-                        ValveControlParameterTable.Enable();
-                        ManipulationButtonsViewModel.EnableButtons();
-                        ManipulationButtonsViewModel.HideLoader(ManipulationButtonType.ResetAccidents);
+                        EndReset();
                     });
                 }
                 catch (Exception e)
